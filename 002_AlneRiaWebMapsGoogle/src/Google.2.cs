@@ -1,0 +1,81 @@
+using System;
+using System.Text;
+
+namespace AlneRia.WebMaps.Google
+{
+    /// <summary>
+    /// 纬度/经度坐标点.
+    /// </summary>
+    [Serializable]
+    public struct HLatLng : IJsonObject
+    {
+        // Members.
+        double latitude;
+        double longitude;
+
+        public HLatLng(double latitude, double longitude)
+        {
+            this.latitude = latitude;
+            this.longitude = longitude;
+        }
+
+        public double Latitude
+        {
+            get { return latitude; }
+            set { latitude = value; }
+        }
+
+        public double Longitude
+        {
+            get { return longitude; }
+            set { longitude = value; }
+        }
+
+        public void WriteJson(StringBuilder json)
+        {
+            JsonHelper.WriteJsonBegin(json);
+            JsonHelper.WriteJsonValue(json, StringCipher.Decode("bABhAHQA"), Latitude);
+            JsonHelper.WriteJsonValue(json, StringCipher.Decode("bABuAGcA"), Longitude);
+            JsonHelper.WriteJsonEnd(json);
+        }
+    }
+
+    /// <summary>
+    /// 坐标矩形区域（由纬度/经度坐标点构成）.
+    /// </summary>
+    [Serializable]
+    public struct HLatLngBounds : IJsonObject
+    {
+        // Members.
+        HLatLng southWestPoint;
+        HLatLng northEastPoint;
+
+        public HLatLngBounds(HLatLng southWestPoint, HLatLng northEastPoint)
+        {
+            this.southWestPoint = southWestPoint;
+            this.northEastPoint = northEastPoint;
+        }
+
+        public HLatLng SouthWestPoint
+        {
+            get { return southWestPoint; }
+            set { southWestPoint = value; }
+        }
+
+        public HLatLng NorthEastPoint
+        {
+            get { return northEastPoint; }
+            set { northEastPoint = value; }
+        }
+
+        public void WriteJson(StringBuilder json)
+        {
+            JsonHelper.WriteJsonBegin(json);
+            JsonHelper.WriteJsonValue(json, StringCipher.Decode("eAAxAA=="), SouthWestPoint.Longitude);
+            JsonHelper.WriteJsonValue(json, StringCipher.Decode("eQAxAA=="), SouthWestPoint.Latitude);
+            JsonHelper.WriteJsonValue(json, StringCipher.Decode("eAAyAA=="), NorthEastPoint.Longitude);
+            JsonHelper.WriteJsonValue(json, StringCipher.Decode("eQAyAA=="), NorthEastPoint.Latitude);
+            JsonHelper.WriteJsonEnd(json);
+        }
+    }
+}

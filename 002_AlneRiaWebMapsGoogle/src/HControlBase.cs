@@ -1,0 +1,48 @@
+using System;
+using System.Text;
+
+namespace AlneRia.WebMaps.Google
+{
+    /// <summary>
+    /// 所有控件对象的基类. 以及控件位置的定义.
+    /// </summary>
+    [Serializable]
+    public abstract class HControlBase : IJsonObject
+    {
+        private bool isEnabled;
+        private HControlPosition position;
+
+        protected HControlBase()
+        {
+            IsEnabled = true;
+            Position = HControlPosition.TopLeft;
+        }
+
+        // Properties.
+        public bool IsEnabled
+        {
+            get { return isEnabled; }
+            set { isEnabled = value; }
+        }
+
+        public HControlPosition Position
+        {
+            get { return position; }
+            set { position = value; }
+        }
+
+        // Functions.
+        public void WriteJson(StringBuilder json)
+        {
+            JsonHelper.WriteJsonBegin(json);
+            JsonHelper.WriteJsonValue(json, StringCipher.Decode("ZQBuAA=="), IsEnabled);
+            JsonHelper.WriteJsonString(json, StringCipher.Decode("cABvAHMA"), Position.ToString());
+            WriteJsonCore(json);
+            JsonHelper.WriteJsonEnd(json);
+        }
+
+        protected virtual void WriteJsonCore(StringBuilder json)
+        {
+        }
+    }
+}

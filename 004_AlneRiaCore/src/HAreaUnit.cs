@@ -1,0 +1,14 @@
+namespace AlneRia.Core
+{
+	public enum HAreaUnit
+	{
+		SquareMeters,
+		Acres,
+		Hectares,
+		SquareFeet,
+		SquareKilometers,
+		SquareMiles,
+		SquareUsSurveyFeet,
+		SquareYards,
+	}
+}

@@ -1,0 +1,9 @@
+namespace AlneRia.Core
+{
+	public enum HBufferCapType
+	{
+		Round,
+		Square,
+		Butt,
+	}
+}

@@ -1,0 +1,12 @@
+namespace AlneRia.Core
+{
+	public enum HDistanceUnit
+	{
+		Meter,
+		Feet,
+		Kilometer,
+		Mile,
+		UsSurveyFeet,
+		Yard,
+	}
+}

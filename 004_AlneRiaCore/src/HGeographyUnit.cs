@@ -1,0 +1,10 @@
+namespace AlneRia.Core
+{
+	public enum HGeographyUnit
+	{
+		Unknown,
+		DecimalDegree,
+		Feet,
+		Meter,
+	}
+}

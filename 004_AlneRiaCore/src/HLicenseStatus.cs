@@ -1,0 +1,12 @@
+namespace AlneRia.Core
+{
+	public enum HLicenseStatus
+	{
+		TrailNormal,
+		Expired,
+		FullDevelop,
+		LicensedDeploy,
+		UnLicensedDeploy,
+		None,
+	}
+}

@@ -1,0 +1,10 @@
+namespace AlneRia.Core
+{
+	public enum HPenLineCap
+	{
+		Flat,
+		Square,
+		Round,
+		Triangle,
+	}
+}

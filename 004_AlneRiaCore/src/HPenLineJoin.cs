@@ -1,0 +1,9 @@
+namespace AlneRia.Core
+{
+	public enum HPenLineJoin
+	{
+		Miter,
+		Bevel,
+		Round,
+	}
+}

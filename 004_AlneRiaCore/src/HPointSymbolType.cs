@@ -1,0 +1,8 @@
+namespace AlneRia.Core
+{
+	public enum HPointSymbolType
+	{
+		Circle,
+		Square,
+	}
+}

@@ -1,0 +1,13 @@
+namespace AlneRia.Core
+{
+	public enum HWellKnownType
+	{
+		Unknown,
+		Point,
+		LineString,
+		Polygon,
+		Multipoint,
+		MultilineString,
+		Multipolygon,
+	}
+}

@@ -1,0 +1,8 @@
+namespace AlneRia.Core
+{
+	public enum HWkbByteOrder
+	{
+		LittleEndian,
+		BigEndian,
+	}
+}

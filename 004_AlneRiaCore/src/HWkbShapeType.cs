@@ -1,0 +1,13 @@
+namespace AlneRia.Core
+{
+	public enum HWkbShapeType
+	{
+		Unknown,
+		Point,
+		LineString,
+		Polygon,
+		Multipoint,
+		Multiline,
+		Multipolygon,
+	}
+}

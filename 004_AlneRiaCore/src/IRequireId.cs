@@ -1,0 +1,7 @@
+namespace AlneRia.Core
+{
+	public interface IRequireId
+	{
+		string Id { get; set; }
+	}
+}

@@ -1,0 +1,13 @@
+namespace AlneRia.Core.Internal
+{
+	internal enum HInternalKind
+	{
+		Kind0 = 0,
+		Kind1 = 1,
+		Kind2 = 2,
+		Kind3 = 3,
+		Kind4 = 4,
+		Kind5 = 5,
+		Kind6 = 6,
+	}
+}

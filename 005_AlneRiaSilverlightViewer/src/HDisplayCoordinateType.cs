@@ -1,0 +1,9 @@
+namespace AlneRia.SilverlightViewer
+{
+    public enum HDisplayCoordinateType 
+    { 
+        LongitudeLatitude = 0, 
+        LatitudeLongitude, 
+        DegreesMinutesSeconds 
+    }
+}

@@ -1,0 +1,11 @@
+namespace AlneRia.SilverlightViewer
+{
+    public enum HGoogleMapType 
+    { 
+        Roadmap, 
+        Mobile, 
+        Satellite, 
+        Terrain, 
+        Hybrid 
+    }
+}

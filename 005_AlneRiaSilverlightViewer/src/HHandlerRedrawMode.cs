@@ -1,0 +1,9 @@
+namespace AlneRia.SilverlightViewer
+{
+    public enum HHandlerRedrawMode 
+    { 
+        RedrawBoth, 
+        RedrawTrackOverlay, 
+        RedrawHistoryOverlay 
+    }
+}

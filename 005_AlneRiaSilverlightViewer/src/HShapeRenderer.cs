@@ -1,0 +1,342 @@
+using AlneRia.Core;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Shapes;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System;
+
+namespace AlneRia.SilverlightViewer
+{
+    /// <summary>
+    /// 表示一个创建屏幕图像的渲染器对象。该渲染器对象基于图形对象，支持Silverlight。
+    /// </summary>
+    public class HShapeRenderer : HRenderer
+    {
+        private Canvas canvas;
+        /// <summary>
+        /// 获取绘制图像的画布对象。
+        /// </summary>
+        public Canvas DrawingCanvas
+        {
+            get
+            {
+                if (canvas == null)
+                {
+                    canvas = (Canvas)NativeImage;
+                }
+                return canvas;
+            }
+        }
+        /// <summary>
+        /// 执行清空已绘制的图层的操作。
+        /// </summary>
+        /// <param name="fillBrush">指定将要填充整体屏幕图像的画刷对象。</param>
+        protected override void ClearCore(HBrush fillBrush)
+        {
+            DrawingCanvas.Background = fillBrush.GetBrush();
+        }
+        /// <summary>
+        /// 执行绘制椭圆的操作。
+        /// </summary>
+        /// <param name="screenPoint">指定将要绘制的椭圆的中心点。</param>
+        /// <param name="width">指定将要绘制的椭圆的宽度。</param>
+        /// <param name="height">指定将要绘制的椭圆的高度。</param>
+        /// <param name="outerLine">指定绘制椭圆的线型。</param>
+        /// <param name="fillBrush">指定绘制椭圆是的填充画刷。</param>
+        /// <param name="xOffset">指定屏幕点在x轴方向的偏移量。</param>
+        /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
+        protected override void DrawEllipseCore(HScreenCoordinate screenPoint, double width, double height, HPen outerLine, HBrush fillBrush, double xOffset, double yOffset)
+        {
+            Guard.ArgumentNull(outerLine, "outerLine");
+            Guard.ArgumentNull(fillBrush, "fillBrush");
+            Guard.ArgumentRange(width, "width");
+            Guard.ArgumentRange(height, "height");
+            Guard.ArgumentNotNaN(xOffset, "xOffset");
+            Guard.ArgumentNotNaN(yOffset, "yOffset");
+            double x = screenPoint.X + xOffset;
+            double y = screenPoint.Y + yOffset;
+            Ellipse ellipse = new Ellipse();
+            ellipse.Width = width;
+            ellipse.Height = height;
+            ellipse.Margin = new System.Windows.Thickness(-width * 0.5, -height * 0.5, 0, 0);
+            ellipse.SetValue(Canvas.LeftProperty, x);
+            ellipse.SetValue(Canvas.TopProperty, y);
+            ellipse.Fill = fillBrush.GetBrush();
+            this.ApplyPenToShape(outerLine, ellipse);
+            DrawingCanvas.Children.Add(ellipse);
+        }
+        /// <summary>
+        /// 执行绘制线的操作。
+        /// </summary>
+        /// <param name="screenPoints">指定将要绘制的线中的屏幕坐标序列。</param>
+        /// <param name="linePen">指定将要绘制该线的画笔。</param>
+        /// <param name="xOffset">指定屏幕点在x轴方向的偏移量。</param>
+        /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
+        protected override void DrawLineCore(IEnumerable<HScreenCoordinate> screenPoints, HPen linePen, double xOffset, double yOffset)
+        {
+            Guard.ArgumentNull(screenPoints, "screenPoints");
+            Guard.ArgumentNull(linePen, "linePen");
+            Guard.ArgumentNotNaN(xOffset, "xOffset");
+            Guard.ArgumentNotNaN(yOffset, "yOffset");
+            double prevScreenX = double.MaxValue;
+            double prevScreenY = double.MaxValue;
+            PointCollection pointCollection = new PointCollection();
+            foreach (HScreenCoordinate p in screenPoints)
+            {
+                double screenX = p.X + xOffset;
+                double screenY = p.Y + yOffset;
+                if (Math.Abs(prevScreenX - screenX) >= 1 || Math.Abs(prevScreenY - screenY) >= 1)
+                {
+                    pointCollection.Add(new System.Windows.Point(screenX, screenY));
+                    prevScreenX = screenX;
+                    prevScreenY = screenY;
+                }
+            }
+            if (pointCollection.Count > 1)
+            {
+                Polyline polyline = new Polyline();
+                polyline.Points = pointCollection;
+                ApplyPenToShape(linePen, polyline);
+                DrawingCanvas.Children.Add(polyline);
+            }
+        }
+        /// <summary>
+        /// 执行绘制面的操作。
+        /// </summary>
+        /// <param name="screenPoints">指定将要绘制的面中的屏幕坐标序列。</param>
+        /// <param name="outerLine">指定绘制面的轮廓的线型。</param>
+        /// <param name="fillBrush">指定绘制该面的填充画刷。</param>
+        /// <param name="xOffset">指定屏幕点在x轴方向的偏移量。</param>
+        /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
+        protected override void DrawAreaCore(List<HScreenCoordinate[]> screenPoints, HPen outerLine, HBrush fillBrush, double xOffset, double yOffset)
+        {
+            Guard.ArgumentNull(screenPoints, "screenPoints");
+            Guard.ArgumentNull(outerLine, "outlinePen");
+            Guard.ArgumentNull(fillBrush, "fillBrush");
+            Collection<HScreenCoordinate[]> ldScreenPoints = new Collection<HScreenCoordinate[]>();
+            foreach (HScreenCoordinate[] partialScreenPoints in screenPoints)
+            {
+                HScreenCoordinate[] partialLdScreenPoints = new HScreenCoordinate[partialScreenPoints.Length];
+                double prevScreenX = double.MaxValue;
+                double prevScreenY = double.MaxValue;
+                int ldIndex = 0;
+                for (int i = 0; i < partialScreenPoints.Length; i++)//去掉临近重复点
+                {
+                    HScreenCoordinate screenPoint = partialScreenPoints[i];
+                    double screenX = screenPoint.X + xOffset;
+                    double screenY = screenPoint.Y + yOffset;
+                    if (prevScreenX != screenX || prevScreenY != screenY)
+                    {
+                        prevScreenX = screenX;
+                        prevScreenY = screenY;
+                        partialLdScreenPoints[ldIndex++] = new HScreenCoordinate(screenX, screenY);
+                    }
+                }
+                if (ldIndex > 2)
+                {
+                    if (ldIndex != partialScreenPoints.Length)
+                    {
+                        Array.Resize(ref partialLdScreenPoints, ldIndex);
+                    }
+                    ldScreenPoints.Add(partialLdScreenPoints);
+                }
+            }
+            switch (ldScreenPoints.Count)
+            {
+                case 1:
+                    foreach (HScreenCoordinate[] partialScreenPoints in ldScreenPoints)
+                    {
+                        PointCollection pc = new PointCollection();
+                        foreach (HScreenCoordinate point in partialScreenPoints)
+                        {
+                            pc.Add(new System.Windows.Point(point.X, point.Y));
+                        }
+                        Polygon polygon = new Polygon();
+                        polygon.Points = pc;
+                        if (outerLine != null)
+                        {
+                            ApplyPenToShape(outerLine, polygon);
+                        }
+                        if (fillBrush != null)
+                        {
+                            polygon.Fill = fillBrush.GetBrush();
+                        }
+                        DrawingCanvas.Children.Add(polygon);
+                    }
+                    break;
+                case 0:
+                    break;
+                default:
+                    Path path = new Path();
+                    PathGeometry pg = new PathGeometry();
+                    int figureCount = 0;
+                    foreach (HScreenCoordinate[] partialScreenPoints in ldScreenPoints)
+                    {
+                        var figure = new PathFigure();
+                        if (partialScreenPoints.Length >= 1)
+                        {
+                            figure.StartPoint = new System.Windows.Point(partialScreenPoints[0].X, partialScreenPoints[0].Y);
+                        }
+                        int index = 0;
+                        HScreenCoordinate prevscreenPoint2 = partialScreenPoints[0];
+                        foreach (HScreenCoordinate screenPoint2 in partialScreenPoints)
+                        {
+
+                            if (index == 0)
+                            {
+                                index++;
+                                figureCount++;
+                                continue;
+                            }
+                            else if (index == partialScreenPoints.Length - 1)
+                            {
+                                var lseg = new LineSegment();
+                                lseg.Point = new System.Windows.Point(screenPoint2.X, screenPoint2.Y);
+                                figure.Segments.Add(lseg);
+                                prevscreenPoint2 = screenPoint2;
+                                index++;
+                            }
+                            else
+                            {
+
+                                if (Math.Abs(screenPoint2.X - prevscreenPoint2.X) >= 1 || Math.Abs(screenPoint2.Y - prevscreenPoint2.Y) >= 1)
+                                {
+
+                                    var lseg = new LineSegment();
+                                    lseg.Point = new System.Windows.Point(screenPoint2.X, screenPoint2.Y);
+                                    figure.Segments.Add(lseg);
+                                    prevscreenPoint2 = screenPoint2;
+                                    index++;
+                                }
+                            }
+                        }
+                        pg.Figures.Add(figure);
+                    }
+                    path.Data = pg;
+                    if (outerLine != null)
+                    {
+                        ApplyPenToShape(outerLine, path);
+                    }
+                    if (fillBrush != null)
+                    {
+                        path.Fill = fillBrush.GetBrush();
+                    }
+                    DrawingCanvas.Children.Add(path);
+                    break;
+            }
+        }
+        /// <summary>
+        /// 执行绘制矩形的操作。
+        /// </summary>
+        /// <param name="screenPoint">指定将要绘制的矩形的中心点。</param>
+        /// <param name="width">指定将要绘制的矩形的宽度。</param>
+        /// <param name="height">指定将要绘制的矩形的高度。</param>
+        /// <param name="outerLine">指定绘制该矩形的线型。</param>
+        /// <param name="fillBrush">指定绘制该矩形是的填充画刷。</param>
+        /// <param name="xOffset">指定屏幕点在x轴方向的偏移量。</param>
+        /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
+        protected override void DrawRectangleCore(HScreenCoordinate screenPoint, double width, double height, HPen outerLine, HBrush fillBrush, double xOffset, double yOffset)
+        {
+            Guard.ArgumentNull(outerLine, "outerLine");//非空
+            Guard.ArgumentNull(fillBrush, "fillBrush");//非空
+            Guard.ArgumentRange(width, "width");//不为0
+            Guard.ArgumentRange(height, "height");//不为0
+            Guard.ArgumentNotNaN(xOffset, "xOffset");//不为NAN
+            Guard.ArgumentNotNaN(yOffset, "yOffset");//不为NAN
+            double x = screenPoint.X + xOffset;
+            double y = screenPoint.Y + yOffset;
+            Rectangle rect = new Rectangle();
+            rect.Width = width;
+            rect.Height = height;
+            rect.Margin = new System.Windows.Thickness(-width * 0.5, -height * 0.5, 0, 0);
+            rect.SetValue(Canvas.LeftProperty, x);
+            rect.SetValue(Canvas.TopProperty, y);
+            rect.Fill = fillBrush.GetBrush();
+            this.ApplyPenToShape(outerLine, rect);
+            DrawingCanvas.Children.Add(rect);
+        }
+        /// <summary>
+        /// 执行绘制位图的操作。
+        /// </summary>
+        /// <param name="screenPoint">指定将要绘制的位图对象的中心点。</param>
+        /// <param name="width">指定将要绘制的位图对象的宽度。</param>
+        /// <param name="height">指定将要绘制的位图对象的高度。</param>
+        /// <param name="imageSource">指定将要绘制的位图对象。</param>
+        /// <param name="xOffset">指定屏幕点在x轴方向的偏移量。</param>
+        /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
+        /// <param name="opacity">指定图像的不透明度。</param>
+        protected override void DrawBitmapImageCore(HScreenCoordinate screenPoint, double width, double height, HImageSource imageSource, double xOffset, double yOffset, double opacity = 1)
+        {
+            Guard.ArgumentNull(imageSource, "imageSource");
+            Guard.ArgumentNotNaN(opacity, "opacity");
+            Guard.ArgumentRange(opacity, "opacity");
+            double x = screenPoint.X + xOffset;
+            double y = screenPoint.Y + yOffset;
+
+            Image img = new Image();
+            img.Source = imageSource.GetBitmapImage();
+            img.SetValue(Canvas.LeftProperty, x);
+            img.SetValue(Canvas.TopProperty, y);
+            img.Stretch = Stretch.Fill;
+            img.Opacity = opacity;
+            if (!double.IsNaN(width))
+            {
+                img.Width = width;
+            }
+            if (!double.IsNaN(height))
+            {
+                img.Height = height;
+            }
+            DrawingCanvas.Children.Add(img);
+        }
+        /// <summary>
+        /// 将指定的画笔信息应用到形状对象。
+        /// </summary>
+        /// <param name="pen">指定的画笔信息。</param>
+        /// <param name="shape">需要设置画笔信息的形状对象。</param>
+        protected void ApplyPenToShape(HPen pen, Shape shape)
+        {
+            SvUtility.ApplyPenToShape(pen, shape);
+        }
+        /// <summary>
+        /// 执行绘制文本的操作。
+        /// </summary>
+        /// <param name="screenCoordinate">指定将要绘制的注记的屏幕坐标。</param>
+        /// <param name="fieldValue">指定将要绘制的注记的字符串值。</param>
+        /// <param name="font">指定将要绘制的注记的字体。</param>
+        /// <param name="foreground">指定将要绘制的注记的前景色。</param>
+        /// <param name="rotation">指定将要绘制的注记的旋转角度。</param>
+        /// <param name="offsetX">注记在x轴方向的偏移量。</param>
+        /// <param name="offsetY">注记在y轴方向的偏移量。</param>
+        protected override void DrawTextCore(HScreenCoordinate screenCoordinate, string fieldValue, HFont font, HBrush foreground, double rotation, double offsetX = 0, double offsetY = 0)
+        {
+            Guard.ArgumentPositive(font.FontSize, "fontSize");
+            if (fieldValue.Length == 0)
+            {
+                return;
+            }
+            TextBlock textBlock = new TextBlock();
+            textBlock.Text = fieldValue;
+            SvUtility.ApplyFontToControl(font, textBlock);
+            textBlock.Foreground = foreground.GetBrush();
+            double width = textBlock.ActualWidth;
+            double height = textBlock.ActualHeight;
+            double widthDiv2 = width * 0.5;
+            double heightDiv2 = height * 0.5;
+            double x = screenCoordinate.X + offsetX - widthDiv2;
+            double y = screenCoordinate.Y + offsetY - heightDiv2;
+            textBlock.SetValue(Canvas.LeftProperty, x);
+            textBlock.SetValue(Canvas.TopProperty, y);
+            if (!double.IsNaN(rotation))
+            {
+                RotateTransform rotateTransform = new RotateTransform();
+                rotateTransform.Angle = rotation;
+                rotateTransform.CenterX = widthDiv2;
+                rotateTransform.CenterY = heightDiv2;
+                textBlock.RenderTransform = rotateTransform;
+            }
+            DrawingCanvas.Children.Add(textBlock);
+        }
+    }
+}

@@ -1,0 +1,215 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using AlneRia.Core;
+
+namespace AlneRia.SilverlightViewer
+{
+    /// <summary>
+    /// Track地图工具
+    /// </summary>
+    public class HTrackTool : HTool
+    {
+        HMemoryFeatureOverlay _processOverlay;
+        HMemoryFeatureOverlay _result;
+        HMemoryFeatureOverlay _verticeOverlay;
+
+        HTrackMode _trackMode;
+
+        #region Ctor
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        protected HTrackTool()
+            : this(new MapViewer())
+        {
+        }
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="viewer"></param>
+        public HTrackTool(MapViewer viewer)
+            : this(viewer, "TrackTool")
+        {
+
+        }
+
+        //结果--红色的面
+        private readonly HBrush _hollowBrush = new HSolidColorBrush(HColor.FromArgb(100, HColors.Red));
+        private readonly HPen _hollowPen = new HPen(new HSolidColorBrush(HColor.FromArgb(255, HColors.Red)), 2);
+        //顶点--白底黑线的圆点
+        private readonly HBrush _hollowBrushSol = new HSolidColorBrush(HColor.FromArgb(100, HColors.White));
+        private readonly HPen _hollowPenSol = new HPen(new HSolidColorBrush(HColor.FromArgb(255, HColors.Black)), 1);
+        //过程--浅绿的面
+        private readonly HBrush _hollowBrushRst = new HSolidColorBrush(HColor.FromArgb(100, HColors.Green));
+        private readonly HPen _hollowPenRst = new HPen(new HSolidColorBrush(HColor.FromArgb(255, HColors.Green)), 2);
+
+        private readonly Dictionary<HTrackMode, HTrackMouseHandler> _HashMouseHandler = new Dictionary<HTrackMode, HTrackMouseHandler>();
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="viewer"></param>
+        public HTrackTool(MapViewer viewer, string id)
+            : base(viewer, id)
+        {
+            _trackMode = HTrackMode.None;
+            _HashMouseHandler.Add(HTrackMode.None, null);
+            _HashMouseHandler.Add(HTrackMode.Point, new HPointTrackMouseHandler());
+            _HashMouseHandler.Add(HTrackMode.LineString, new HLineTrackMouseHandler());
+            _HashMouseHandler.Add(HTrackMode.Polygon, new HPolygonTrackMouseHandler());
+            _HashMouseHandler.Add(HTrackMode.Rectangle, new HRectangleTrackMouseHandler());
+            _HashMouseHandler.Add(HTrackMode.Square, new HSquareTrackMouseHandler());
+            _HashMouseHandler.Add(HTrackMode.Ellipse, new HEllipseTrackMouseHandler());
+            _HashMouseHandler.Add(HTrackMode.Circle, new HCircleTrackMouseHandler());
+
+            //顶点层
+            _verticeOverlay = new HMemoryFeatureOverlay();
+            _verticeOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowPointSymbolSol()));
+            _verticeOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowLineSymbol()));
+            _verticeOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowAreaSymbol()));
+            _verticeOverlay.Element.SetValue(Canvas.ZIndexProperty, 1002);
+
+            //叠加层(过程)
+            _processOverlay = new HMemoryFeatureOverlay();
+            _processOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowPointSymbolRst()));
+            _processOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowLineSymbolRst()));
+            _processOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowAreaSymbolRst()));
+            _processOverlay.Element.SetValue(Canvas.ZIndexProperty, 1001);
+
+            //叠加次(结果)
+            _result = new HMemoryFeatureOverlay();
+            _result.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowPointSymbol()));
+            _result.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowLineSymbol()));
+            _result.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowAreaSymbol()));
+            _result.Element.SetValue(Canvas.ZIndexProperty, 1000);
+            _result.Element.Opacity = 0.8;
+        }
+
+        #endregion
+
+        protected override void IsEnabledChangedCore(bool newValue)
+        {
+            base.IsEnabledChangedCore(newValue);
+
+            if (!newValue)
+            {
+                this.TrackMode = HTrackMode.None;
+            }
+        }
+
+        #region Init
+
+        protected override void InitCore(Grid layout)
+        {
+        }
+
+        protected override void RedrawCore()
+        {
+            base.RedrawCore();
+            ParentMap.Refresh(_result);
+            ParentMap.Refresh(_processOverlay);
+            ParentMap.Refresh(_verticeOverlay);
+        }
+        #endregion
+
+        #region getSymbol
+
+        private HSimplePointSymbol getHollowPointSymbol()
+        {
+            HSimplePointSymbol symbol = new HSimplePointSymbol(_hollowBrush, 15, _hollowPen);
+            return symbol;
+        }
+        private HSimplePointSymbol getHollowPointSymbolRst()
+        {
+            HSimplePointSymbol symbol = new HSimplePointSymbol(_hollowBrushRst, 15, _hollowPenRst);
+            return symbol;
+        }
+
+        private HAreaSymbol getHollowAreaSymbol()
+        {
+            HAreaSymbol symbol = new HAreaSymbol(_hollowBrush, _hollowPen);
+            return symbol;
+        }
+        private HAreaSymbol getHollowAreaSymbolRst()
+        {
+            HAreaSymbol symbol = new HAreaSymbol(_hollowBrushRst, _hollowPenRst);
+            return symbol;
+        }
+
+        private HLineSymbol getHollowLineSymbol()
+        {
+            HLineSymbol symbol = new HLineSymbol(_hollowPen);
+            return symbol;
+        }
+        private HLineSymbol getHollowLineSymbolRst()
+        {
+            HLineSymbol symbol = new HLineSymbol(_hollowPenRst);
+            return symbol;
+        }
+
+        private HSimplePointSymbol getHollowPointSymbolSol()
+        {
+            HSimplePointSymbol symbol = new HSimplePointSymbol(_hollowBrushSol, 15, _hollowPenSol);
+            return symbol;
+        }
+        #endregion
+
+        #region ProcessOverlay
+
+        public HMemoryFeatureOverlay ProcessOverlay
+        {
+            get { return _processOverlay; }
+        }
+        #endregion
+
+        #region ResultOverlay
+
+        public HMemoryFeatureOverlay FeatureOverlay
+        {
+            get { return _result; }
+        }
+        #endregion
+
+        #region VerticeOverlay
+
+        public HMemoryFeatureOverlay VerticeOverlay
+        {
+            get { return _verticeOverlay; }
+        }
+        #endregion
+
+        #region IsAutoRefresh
+
+        /// <summary>
+        /// 自动刷新
+        /// </summary>
+        public override bool IsAutoRefresh
+        {
+            get { return true; }
+        }
+        #endregion
+
+        #region TrackMode
+        public HTrackMode TrackMode
+        {
+            get { return _trackMode; }
+            set
+            {
+                this._trackMode = value;
+                if (_HashMouseHandler.ContainsKey(_trackMode))
+                    this.MouseHandler = _HashMouseHandler[_trackMode];
+            }
+        }
+        #endregion
+
+        #region Features
+        public HKeyedCollection<HFeature> Features
+        {
+            get { return FeatureOverlay.InternalFeatures; }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+namespace AlneRia.SilverlightViewer
+{
+    public enum HUseSpringsMode 
+    { 
+        None = 0, 
+        Panning, 
+        Zooming, 
+        PanningAndZooming 
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using AlneRia.Core;
+
+namespace AlneRia.SilverlightViewer
+{
+    /// <summary>
+    /// 地图视野更改事件参数
+    /// </summary>
+    public class HViewportExtentChangedEventArgs : EventArgs
+    {
+        private HRectangle _oldEeOld;
+        private HRectangle _newEeNew;
+
+        /// <summary>
+        /// 构造
+        /// </summary>
+        /// <param name="oldExtent"></param>
+        /// <param name="newExtent"></param>
+        public HViewportExtentChangedEventArgs(HRectangle oldExtent, HRectangle newExtent)
+        {
+            OldExtent = oldExtent;
+            NewExtent = newExtent;
+        }
+
+        public HRectangle OldExtent
+        {
+            get { return _oldEeOld; }
+            set { _oldEeOld = value; }
+
+        }
+
+        public HRectangle NewExtent
+        {
+            get { return _newEeNew; }
+            set { _newEeNew = value; }
+        }
+    }
+}
