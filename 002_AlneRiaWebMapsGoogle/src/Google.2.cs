@@ -33,10 +33,10 @@ namespace AlneRia.WebMaps.Google
 
         public void WriteJson(StringBuilder json)
         {
-            JsonHelper.WriteJsonBegin(json);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("bABhAHQA"), Latitude);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("bABuAGcA"), Longitude);
-            JsonHelper.WriteJsonEnd(json);
+            JsonWriter.BeginObject(json);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("bABhAHQA"), Latitude);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("bABuAGcA"), Longitude);
+            JsonWriter.EndObject(json);
         }
     }
 
@@ -70,12 +70,12 @@ namespace AlneRia.WebMaps.Google
 
         public void WriteJson(StringBuilder json)
         {
-            JsonHelper.WriteJsonBegin(json);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("eAAxAA=="), SouthWestPoint.Longitude);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("eQAxAA=="), SouthWestPoint.Latitude);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("eAAyAA=="), NorthEastPoint.Longitude);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("eQAyAA=="), NorthEastPoint.Latitude);
-            JsonHelper.WriteJsonEnd(json);
+            JsonWriter.BeginObject(json);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("eAAxAA=="), SouthWestPoint.Longitude);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("eQAxAA=="), SouthWestPoint.Latitude);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("eAAyAA=="), NorthEastPoint.Longitude);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("eQAyAA=="), NorthEastPoint.Latitude);
+            JsonWriter.EndObject(json);
         }
     }
 }

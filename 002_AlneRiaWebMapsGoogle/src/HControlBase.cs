@@ -34,11 +34,11 @@ namespace AlneRia.WebMaps.Google
         // Functions.
         public void WriteJson(StringBuilder json)
         {
-            JsonHelper.WriteJsonBegin(json);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("ZQBuAA=="), IsEnabled);
-            JsonHelper.WriteJsonString(json, StringCipher.Decode("cABvAHMA"), Position.ToString());
+            JsonWriter.BeginObject(json);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("ZQBuAA=="), IsEnabled);
+            JsonWriter.WriteString(json, StringDecoder.Decode("cABvAHMA"), Position.ToString());
             WriteJsonCore(json);
-            JsonHelper.WriteJsonEnd(json);
+            JsonWriter.EndObject(json);
         }
 
         protected virtual void WriteJsonCore(StringBuilder json)

@@ -30,7 +30,7 @@ namespace AlneRia.WebMaps.Google
         /// </summary>
         public static string NewKey()
         {
-            return System.Guid.NewGuid().ToString().Replace(StringCipher.Decode("LQA="), "");
+            return System.Guid.NewGuid().ToString().Replace(StringDecoder.Decode("LQA="), "");
         }
     }
 }

@@ -77,15 +77,15 @@ namespace AlneRia.WebMaps.Google
         // Functions.
         public void WriteJson(StringBuilder json)
         {
-            JsonHelper.WriteJsonBegin(json);
-            JsonHelper.WriteJsonString(json, StringCipher.Decode("aQBkAA=="), ID);
-            JsonHelper.WriteJsonString(json, StringCipher.Decode("aAB0AG0AbAA="), ContentHtml);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("bQB3AA=="), MaxWidth);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("egA="), ZIndex);
-            JsonHelper.WriteJsonValue(json, StringCipher.Decode("YQBwAA=="), IsAutoPanEnabled);
-            JsonHelper.WriteJsonObject(json, StringCipher.Decode("bwBmAHQA"), PixelOffset);
-            JsonHelper.WriteJsonObject(json, StringCipher.Decode("cABvAHMA"), Position);
-            JsonHelper.WriteJsonEnd(json);
+            JsonWriter.BeginObject(json);
+            JsonWriter.WriteString(json, StringDecoder.Decode("aQBkAA=="), ID);
+            JsonWriter.WriteString(json, StringDecoder.Decode("aAB0AG0AbAA="), ContentHtml);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("bQB3AA=="), MaxWidth);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("egA="), ZIndex);
+            JsonWriter.WriteValue(json, StringDecoder.Decode("YQBwAA=="), IsAutoPanEnabled);
+            JsonWriter.WriteObject(json, StringDecoder.Decode("bwBmAHQA"), PixelOffset);
+            JsonWriter.WriteObject(json, StringDecoder.Decode("cABvAHMA"), Position);
+            JsonWriter.EndObject(json);
         }
     }
 }

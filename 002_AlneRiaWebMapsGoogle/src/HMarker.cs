@@ -28,7 +28,7 @@ namespace AlneRia.WebMaps.Google
 
         public HMarker(double x = 0.0, double y = 0.0)
         {
-            this.ID = IdGenerator.NewId();
+            this.ID = HFunctions.NewKey();
             this.IsClickable = true;
             this.IsVisible = true;
             this.Position = new HLatLng(y, x);

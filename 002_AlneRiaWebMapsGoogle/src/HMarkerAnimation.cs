@@ -1,0 +1,12 @@
+namespace AlneRia.WebMaps.Google
+{
+    /// <summary>
+    /// How a marker is animated.
+    /// </summary>
+    public enum HMarkerAnimation
+    {
+        None,
+        Bounce,
+        Drop,
+    }
+}
