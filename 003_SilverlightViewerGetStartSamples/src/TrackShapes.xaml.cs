@@ -12,7 +12,7 @@ namespace SilverlightViewer_GetStartSamples
             InitializeComponent();
 
             var trackTool = new HTrackTool(Map1, "TrackTool");
-            trackTool.TrackMode = HTrackMode.Pan;
+            trackTool.TrackMode = HTrackMode.None;
             Map1.CustomTools.Add(trackTool);
 
             var modifyTool = new HModifyTool(Map1, "ModifyTool");
@@ -28,7 +28,7 @@ namespace SilverlightViewer_GetStartSamples
                 string txt = ((Image)sender).Tag.ToString();
                 if (txt == "Edit")
                 {
-                    trackTool.TrackMode = HTrackMode.Pan;
+                    trackTool.TrackMode = HTrackMode.None;
                     modifyTool.IsDragable = true;
                     modifyTool.IsReshapeable = true;
                     modifyTool.IsResizable = true;
@@ -41,7 +41,7 @@ namespace SilverlightViewer_GetStartSamples
                     trackTool.TrackMode = (HTrackMode)System.Enum.Parse(typeof(HTrackMode), txt, true);
                     foreach (var item in modifyTool.Features) trackTool.Features.Add(item);
                     modifyTool.Features.Clear();
-                    if (txt == "Pan") trackTool.TrackMode = HTrackMode.Pan;
+                    if (txt == "Pan") trackTool.TrackMode = HTrackMode.None;
                 }
                 modifyTool.Redraw();
                 trackTool.Redraw();

@@ -52,11 +52,11 @@ namespace SilverlightViewer_GetStartSamples
                 switch (c.Content.ToString().ToUpper(CultureInfo.InvariantCulture))
                 {
                     case "LON&LAT":
-                        Map1.DefaultTools.Coordinate.CoordinateType = HDisplayCoordinateType.LonLat; break;
+                        Map1.DefaultTools.Coordinate.CoordinateType = HDisplayCoordinateType.LongitudeLatitude; break;
                     case "LAT&LON":
-                        Map1.DefaultTools.Coordinate.CoordinateType = HDisplayCoordinateType.LatLon; break;
+                        Map1.DefaultTools.Coordinate.CoordinateType = HDisplayCoordinateType.LatitudeLongitude; break;
                     case "DMS":
-                        Map1.DefaultTools.Coordinate.CoordinateType = HDisplayCoordinateType.DMS; break;
+                        Map1.DefaultTools.Coordinate.CoordinateType = HDisplayCoordinateType.DegreesMinutesSeconds; break;
                 }
             }
         }

@@ -11,7 +11,7 @@ namespace SilverlightViewer_GetStartSamples
         {
             this.InitializeComponent();
 
-            this.Map1.RestrictExtent = HCalculator.GetMaxExtent(HGeographyUnit.Google);
+            this.Map1.RestrictExtent = HCalculator.GetMaxExtent(HGeographyUnit.Meter);
         }
     }
 }

@@ -9,5 +9,6 @@ namespace AlneRia.Core
 		Multipoint,
 		MultilineString,
 		Multipolygon,
+		Circle,
 	}
 }

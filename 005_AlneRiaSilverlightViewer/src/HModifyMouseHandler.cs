@@ -423,7 +423,7 @@ namespace AlneRia.SilverlightViewer
             HWellKnownType type = this.hitFeature.WellKnownType;
             switch (type)
             {
-                case HWellKnownType.Linestring:
+                case HWellKnownType.LineString:
                     ModifyFeatureTyoeLineString(point);
                     break;
 
@@ -439,7 +439,7 @@ namespace AlneRia.SilverlightViewer
                     multipoint.Points.Add(point);
                     this.hitFeature.Shape = multipoint;
                     break;
-                case HWellKnownType.Multilinestring:
+                case HWellKnownType.MultilineString:
                     ModifyFeatureTyoeMultilinestring(point);
                     break;
                 default:
@@ -601,14 +601,14 @@ namespace AlneRia.SilverlightViewer
         /// <param name="offsetY">平移在Y轴上偏移量。</param>
         private void DragFeature(double offsetX, double offsetY)
         {
-            this.hitFeature.Shape.TranslateByOffset(offsetX, offsetY, HGeographyUnit.WebMercator, HDistanceUnit.Default);
+            this.hitFeature.Shape.TranslateByOffset(offsetX, offsetY, HGeographyUnit.Meter, HDistanceUnit.Meter);
             this.previousPoint = new HPoint(this.previousPoint.X + offsetX, this.previousPoint.Y + offsetY);
         }
         private void DragVerticeFeattures(double offsetX, double offsetY)
         {
             foreach (HFeature item in VerticeOverlay.InternalFeatures)
             {
-                item.Shape.TranslateByOffset(offsetX, offsetY, HGeographyUnit.WebMercator, HDistanceUnit.Default);
+                item.Shape.TranslateByOffset(offsetX, offsetY, HGeographyUnit.Meter, HDistanceUnit.Meter);
             }
         }
         /// <summary>
@@ -647,7 +647,7 @@ namespace AlneRia.SilverlightViewer
                             VerticeOverlay.InternalFeatures.Add(hitControlPoint);
                             switch (type)
                             {
-                                case HWellKnownType.Linestring:
+                                case HWellKnownType.LineString:
                                     multiline.LineStrings[m].Points.Insert(i, feasiblPoint);
                                     break;
                                 case HWellKnownType.Polygon:
@@ -661,7 +661,7 @@ namespace AlneRia.SilverlightViewer
                                         polygon.InnerRings[m - 1].Points.Insert(i, feasiblPoint);
                                     }
                                     break;
-                                case HWellKnownType.Multilinestring:
+                                case HWellKnownType.MultilineString:
                                     multiline.LineStrings[m].Points.Insert(i, feasiblPoint);
                                     break;
                                 case HWellKnownType.Multipolygon:
@@ -717,10 +717,10 @@ namespace AlneRia.SilverlightViewer
             HMultilineString result = new HMultilineString();
             switch (shape.WellKnownType)
             {
-                case HWellKnownType.Linestring:
+                case HWellKnownType.LineString:
                     result.LineStrings.Add((HLineString)shape);
                     break;
-                case HWellKnownType.Multilinestring:
+                case HWellKnownType.MultilineString:
                     HMultilineString multilinestring = (HMultilineString)shape;
                     foreach (HLineString item in multilinestring.LineStrings)
                     {
@@ -813,10 +813,10 @@ namespace AlneRia.SilverlightViewer
             {
                 switch (feature.WellKnownType)
                 {
-                    case HWellKnownType.Linestring:
+                    case HWellKnownType.LineString:
                     case HWellKnownType.Polygon:
                     case HWellKnownType.Multipoint:
-                    case HWellKnownType.Multilinestring:
+                    case HWellKnownType.MultilineString:
                     case HWellKnownType.Multipolygon:
                         HMultilineString multilinestring = GetMultilinestring(feature.Shape);
                         foreach (HLineString item in multilinestring.LineStrings)

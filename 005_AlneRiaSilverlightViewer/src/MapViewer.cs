@@ -533,18 +533,18 @@ namespace AlneRia.SilverlightViewer
         private void CheckLicense()
         {
             var type = HLicenseManager.GetLicenseType();
-            if (type == HLicenseStatus.Unknow)
+            if (type == HLicenseStatus.None)
             {
                 // Check the license key.
                 type = LicenseDecoder.CheckLicenseKey(LicenseKey);
             }
             switch (type)
             {
-                case HLicenseStatus.Runtime:
+                case HLicenseStatus.UnLicensedDeploy:
                     var text = "You haven't purchased a license key for depolyment, please ask it for sales@mapvendor.example.";
                     this.AddMessageToDisplay(text, false);
                     break;
-                case HLicenseStatus.Trail:
+                case HLicenseStatus.TrailNormal:
                     text = "The application is created by AlneRia Silverlight MapViewer Trail Version.\r\n Thanks for evaluating our products, and any question or comment you can post on http://forum.mapvendor.example.";
                     this.AddMessageToDisplay(text, false);
                     break;

@@ -16,7 +16,7 @@ namespace AlneRia.Core
         /// <returns></returns>
         public static HLicenseStatus CheckLicense(string license)
         {
-            HLicenseStatus status = HLicenseStatus.Licensed;
+            HLicenseStatus status = HLicenseStatus.LicensedDeploy;
             return status;
         }
 

@@ -53,9 +53,9 @@ namespace AlneRia.Core
             double end, HRangeIncluding endIncluding)
         {
             bool isInRange = false;
-            if (arg > begin || (arg == begin && beginIncluding == HRangeIncluding.Inclusive))
+            if (arg > begin || (arg == begin && beginIncluding == HRangeIncluding.Include))
             {
-                if (arg < end || (arg == end && endIncluding == HRangeIncluding.Inclusive))
+                if (arg < end || (arg == end && endIncluding == HRangeIncluding.Include))
                 {
                     isInRange = true;
                 }
@@ -103,8 +103,8 @@ namespace AlneRia.Core
         {
             switch (arg)
             {
-                case HGeographyUnit.Degree:
-                case HGeographyUnit.Metre:
+                case HGeographyUnit.DecimalDegree:
+                case HGeographyUnit.Meter:
                 case HGeographyUnit.Unknown:
                     return;
                 default:
@@ -116,12 +116,9 @@ namespace AlneRia.Core
         {
             switch (arg)
             {
-                case HDistanceUnit.Unknown:
-                case HDistanceUnit.Degree:
-                case HDistanceUnit.Metre:
-                case HDistanceUnit.KiloMetre:
+                case HDistanceUnit.Meter:
+                case HDistanceUnit.Kilometer:
                 case HDistanceUnit.Mile:
-                case HDistanceUnit.User:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(argName, Res.HPrecondition_CheckArgumentHDistanceUnit);
@@ -133,7 +130,7 @@ namespace AlneRia.Core
         {
             switch (arg)
             {
-                case HBufferCapType.Flat:
+                case HBufferCapType.Butt:
                 case HBufferCapType.Round:
                 case HBufferCapType.Square:
                     break;
@@ -145,7 +142,7 @@ namespace AlneRia.Core
 
         public static void CheckArgumentGeographyUnitMetre(HGeographyUnit arg, string argName)
         {
-            if (arg != HGeographyUnit.Metre)
+            if (arg != HGeographyUnit.Meter)
             {
                 throw new ArgumentException(Res.HPrecondition_CheckArgumentGeographyUnitMetre, argName);
             }
@@ -155,9 +152,9 @@ namespace AlneRia.Core
         {
             switch (arg)
             {
-                case HRenderQuality.Low:
-                case HRenderQuality.High:
-                case HRenderQuality.Medium:
+                case HRenderQuality.HighSpeed:
+                case HRenderQuality.HighQuality:
+                case HRenderQuality.Default:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(argName, Res.HPrecondition_CheckArgumentRender);
