@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using StaticFileResources;
+using Aa5i4e0g4XQYAj0ASpx5APDa1;
 using AlneRia.Core;
 
 namespace AlneRia.SilverlightViewer {
@@ -26,17 +26,17 @@ namespace AlneRia.SilverlightViewer {
             set {
                 this.source = value;
                 if (this.source != null) {
-                    var reader = new KmlReader(System.Xml.Linq.XDocument.Load(value));
-                    reader.Process();
+                    var reader = new AMTJSXC0JuAnmbIZq(System.Xml.Linq.XDocument.Load(value));
+                    reader.nw();
                     this.FieldNames.Clear();
-                    foreach (string name in reader.Names) {
+                    foreach (string name in reader.qt) {
                         this.FieldNames.Add(name);
                     }
                     this.InternalFeatures.Clear();
-                    foreach (HFeature feature in reader.Features) {
+                    foreach (HFeature feature in reader.qr) {
                         this.InternalFeatures.Add(feature);
                     }
-                    this.SymbolLevels.Add(new HSymbolLevel(reader.Symbol));
+                    this.SymbolLevels.Add(new HSymbolLevel(reader.qs));
                 }
             }
         }

@@ -61,7 +61,7 @@ namespace AlneRia.SilverlightViewer
 
         protected override void DrawCore(HRectangle targetExtent)
         {
-            Contract.Requires(targetExtent, "teargetExtent");
+            HPrecondition.CheckArgumentNull(targetExtent, "teargetExtent");
 
             this.ResetPosition();
 
@@ -144,7 +144,7 @@ namespace AlneRia.SilverlightViewer
                         graphic.Cursor = Cursors.Hand;
                         graphic.MouseLeftButtonDown += this.Placement_MouseLeftButtonDown;
 
-                        Contract.ShouldBeSuccess(this._textSymbol.ApplyTo(graphic));
+                        this._textSymbol.ApplyTextSymbol(graphic);
 
                         _innerPlacements.Add(graphic);
                     }

@@ -132,7 +132,7 @@ namespace AlneRia.SilverlightViewer
         {
             if (this.minimapCanvas != null)
             {
-                Point center = e.NewExtent.GetCenterPoint();
+                Point center = e.NewExtent.ParsePoint();
                 this.DrawMinimapCanvas(this.ParentMap.CurrentScale, center);
             }
         }
@@ -171,7 +171,7 @@ namespace AlneRia.SilverlightViewer
             double scale = this.ParentMap.ClientScales[zoomLevel];
 
             double resolution = HCalculator.ConvertToResolution(scale, this.ParentMap.MapUnit);
-            this.minimapExtent = HCalculator.GetBoundingBox(point.CloneDeep(), scale, this.ParentMap.MapUnit, HMinimapTool.defaultWidth, HMinimapTool.defaultHeight);
+            this.minimapExtent = HCalculator.GetBoundingBox(point.ParseHPoint(), scale, this.ParentMap.MapUnit, HMinimapTool.defaultWidth, HMinimapTool.defaultHeight);
             HMapOptions mapOptions = this.CreateMapOptions();
 
             // draw overlays

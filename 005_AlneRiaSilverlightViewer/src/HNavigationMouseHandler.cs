@@ -145,8 +145,8 @@ namespace AlneRia.SilverlightViewer
                 // 通过漫游进行移动。
                 this.isMoving = true;
                 this.startPoint = new Point(args.ScreenX, args.ScreenY);
-                this.moveBeginCenterPoint = HExtentHelper.GetCenter(
-                    this.ParentMap.ViewportExtent);
+                this.moveBeginCenterPoint = 
+                    this.ParentMap.ViewportExtent.ParsePoint();
 
                 // Pan
                 result.ExtentChangedType = HExtentChangedType.Pan;

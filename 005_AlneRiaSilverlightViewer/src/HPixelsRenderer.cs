@@ -44,7 +44,7 @@ namespace AlneRia.SilverlightViewer
             HSolidColorBrush brush = fillBrush as HSolidColorBrush;
             if (brush != null)
             {
-                _renderTarget.Clear(brush.Color.ToSilverlightColor());
+                _renderTarget.Clear(brush.Color.ParseColor());
             }
         }
 
@@ -76,11 +76,11 @@ namespace AlneRia.SilverlightViewer
             HSolidColorBrush outlineColorBush = outerLine.Brush as HSolidColorBrush;
             if (fillColorBush != null)
             {
-                _renderTarget.FillEllipse(xc, yc, xc + w, yc + h, fillColorBush.Color.ToSilverlightColor());
+                _renderTarget.FillEllipse(xc, yc, xc + w, yc + h, fillColorBush.Color.ParseColor());
             }
             if (outlineColorBush != null)
             {
-                _renderTarget.DrawEllipse(xc, yc, xc + w, yc + h, outlineColorBush.Color.ToSilverlightColor());
+                _renderTarget.DrawEllipse(xc, yc, xc + w, yc + h, outlineColorBush.Color.ParseColor());
             }
         }
 
@@ -121,7 +121,7 @@ namespace AlneRia.SilverlightViewer
             }
             if (linePoints.Count > 1)
             {
-                var brush = linePen.Brush.ToSilverlightBrush(); // 全部转换为Silverlight的画笔，便于统一处理。
+                var brush = linePen.Brush.ParseBrush(); // 全部转换为Silverlight的画笔，便于统一处理。
                 SolidColorBrush outlineColorBush = brush as SolidColorBrush;
                 if (outlineColorBush != null && outlineColorBush.Color != Colors.Transparent) _renderTarget.DrawPolyline(coordinates, outlineColorBush.Color);
             }
@@ -164,7 +164,7 @@ namespace AlneRia.SilverlightViewer
             }
             if (linePoints.Count > 1 && linePen != HColors.Transparent)
             {
-                _renderTarget.DrawPolyline(coordinates, linePen.ToSilverlightColor());
+                _renderTarget.DrawPolyline(coordinates, linePen.ParseColor());
             }
         }
 
@@ -217,8 +217,8 @@ namespace AlneRia.SilverlightViewer
                     }
                     HSolidColorBrush fillColorBush = fillBrush as HSolidColorBrush;
                     HSolidColorBrush outlineColorBush = outerLine.Brush as HSolidColorBrush;
-                    if (fillColorBush != null) _renderTarget.FillPolygon(coordinates, fillColorBush.Color.ToSilverlightColor());
-                    if (outlineColorBush != null) _renderTarget.DrawPolyline(coordinates, outlineColorBush.Color.ToSilverlightColor());
+                    if (fillColorBush != null) _renderTarget.FillPolygon(coordinates, fillColorBush.Color.ParseColor());
+                    if (outlineColorBush != null) _renderTarget.DrawPolyline(coordinates, outlineColorBush.Color.ParseColor());
                 }
             }
         }
@@ -270,8 +270,8 @@ namespace AlneRia.SilverlightViewer
                         coordinates[ic++] = (int)(graphicPoint.X);
                         coordinates[ic++] = (int)(graphicPoint.Y);
                     }
-                    if (fillBrush != HColors.Transparent) _renderTarget.FillPolygon(coordinates, fillBrush.ToSilverlightColor());
-                    if (outerLine != HColors.Transparent) _renderTarget.DrawPolyline(coordinates, outerLine.ToSilverlightColor());
+                    if (fillBrush != HColors.Transparent) _renderTarget.FillPolygon(coordinates, fillBrush.ParseColor());
+                    if (outerLine != HColors.Transparent) _renderTarget.DrawPolyline(coordinates, outerLine.ParseColor());
                 }
             }
         }
@@ -303,11 +303,11 @@ namespace AlneRia.SilverlightViewer
             HSolidColorBrush outlineColorBush = outerLine.Brush as HSolidColorBrush;
             if (fillColorBush != null)
             {
-                _renderTarget.FillRectangle((int)xc, (int)yc, (int)width, (int)height, fillColorBush.Color.ToSilverlightColor());
+                _renderTarget.FillRectangle((int)xc, (int)yc, (int)width, (int)height, fillColorBush.Color.ParseColor());
             }
             if (outlineColorBush != null)
             {
-                _renderTarget.DrawRectangle((int)xc, (int)yc, (int)width, (int)height, outlineColorBush.Color.ToSilverlightColor());
+                _renderTarget.DrawRectangle((int)xc, (int)yc, (int)width, (int)height, outlineColorBush.Color.ParseColor());
             }
         }
 
@@ -334,8 +334,8 @@ namespace AlneRia.SilverlightViewer
             double xc = screenPoint.X + xOffset - width * 0.5;
             double yc = screenPoint.Y + yOffset - height * 0.5;
 
-            if (fillBrush != HColors.Transparent) _renderTarget.FillRectangle((int)xc, (int)yc, (int)width, (int)height, fillBrush.ToSilverlightColor());
-            if (outerLine != HColors.Transparent) _renderTarget.DrawRectangle((int)xc, (int)yc, (int)width, (int)height, outerLine.ToSilverlightColor());
+            if (fillBrush != HColors.Transparent) _renderTarget.FillRectangle((int)xc, (int)yc, (int)width, (int)height, fillBrush.ParseColor());
+            if (outerLine != HColors.Transparent) _renderTarget.DrawRectangle((int)xc, (int)yc, (int)width, (int)height, outerLine.ParseColor());
         }
 
         /// <summary>
@@ -359,7 +359,7 @@ namespace AlneRia.SilverlightViewer
             double yc = screenPoint.Y + yOffset;
 
             Image nativeImage = new Image();
-            nativeImage.Source = imageSource.ToSilverlightImageSource();
+            nativeImage.Source = imageSource.ParseImageSource();
             nativeImage.Stretch = System.Windows.Media.Stretch.Fill;
             nativeImage.Opacity = opacity;
             if (!double.IsNaN(width))
@@ -385,11 +385,11 @@ namespace AlneRia.SilverlightViewer
         /// <param name="shape">待填充的形状。</param>
         protected void ApplyPenToShape(HPen pen, Shape shape)
         {
-            shape.Stroke = pen.Brush.ToSilverlightBrush();
-            shape.StrokeDashCap = pen.DashCap.ToSilverlightPenLineCap();
-            shape.StrokeStartLineCap = pen.StartLineCap.ToSilverlightPenLineCap();
-            shape.StrokeEndLineCap = pen.EndLineCap.ToSilverlightPenLineCap();
-            shape.StrokeLineJoin = pen.LineJoin.ToSilverlightPenLineJoin();
+            shape.Stroke = pen.Brush.ParseBrush();
+            shape.StrokeDashCap = pen.DashCap.ParsePenLineCap();
+            shape.StrokeStartLineCap = pen.StartLineCap.ParsePenLineCap();
+            shape.StrokeEndLineCap = pen.EndLineCap.ParsePenLineCap();
+            shape.StrokeLineJoin = pen.LineJoin.ParsePenLineJoin();
             if (pen.DashArray != null)
             {
                 foreach (double number in pen.DashArray)
@@ -419,8 +419,8 @@ namespace AlneRia.SilverlightViewer
 
             TextBlock text = new TextBlock();
             text.Text = fieldValue;
-            font.ApplyTextBlock(text);
-            text.Foreground = foreground.ToSilverlightBrush();
+            font.ApplyFont(text);
+            text.Foreground = foreground.ParseBrush();
 
             double w = text.ActualWidth;
             double h = text.ActualHeight;

@@ -54,7 +54,7 @@ namespace AlneRia.SilverlightViewer
 
         protected override void DrawCore(HRectangle targetExtent)
         {
-            HValidator.CheckArgumentNotNull(targetExtent, "targetExtent");
+            HPrecondition.CheckArgumentNull(targetExtent, "targetExtent");
 
             // sequence1. Move this overlay to reference position.
             ResetPosition();
@@ -74,7 +74,7 @@ namespace AlneRia.SilverlightViewer
 
         protected override void PanCore(HRectangle targetExtent)
         {
-            HValidator.CheckArgumentNotNull(targetExtent, "targetExtent");
+            HPrecondition.CheckArgumentNull(targetExtent, "targetExtent");
 
             double offsetX = (PreviousExtent.Left - targetExtent.Left) / MapOptions.Resolution;
             double offsetY = (targetExtent.Top - PreviousExtent.Top) / MapOptions.Resolution;

@@ -34,7 +34,7 @@ namespace AlneRia.SilverlightViewer
         /// <param name="fillBrush">指定将要填充整体屏幕图像的画刷对象。</param>
         protected override void ClearCore(HBrush fillBrush)
         {
-            DrawingCanvas.Background = fillBrush.GetBrush();
+            DrawingCanvas.Background = fillBrush.ParseBrush();
         }
         /// <summary>
         /// 执行绘制椭圆的操作。
@@ -48,12 +48,12 @@ namespace AlneRia.SilverlightViewer
         /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
         protected override void DrawEllipseCore(HScreenCoordinate screenPoint, double width, double height, HPen outerLine, HBrush fillBrush, double xOffset, double yOffset)
         {
-            Guard.ArgumentNull(outerLine, "outerLine");
-            Guard.ArgumentNull(fillBrush, "fillBrush");
-            Guard.ArgumentRange(width, "width");
-            Guard.ArgumentRange(height, "height");
-            Guard.ArgumentNotNaN(xOffset, "xOffset");
-            Guard.ArgumentNotNaN(yOffset, "yOffset");
+            HPrecondition.CheckArgumentNull(outerLine, "outerLine");
+            HPrecondition.CheckArgumentNull(fillBrush, "fillBrush");
+            HPrecondition.CheckNotLessZero(width, "width");
+            HPrecondition.CheckNotLessZero(height, "height");
+            HPrecondition.CheckArgumentNan(xOffset, "xOffset");
+            HPrecondition.CheckArgumentNan(yOffset, "yOffset");
             double x = screenPoint.X + xOffset;
             double y = screenPoint.Y + yOffset;
             Ellipse ellipse = new Ellipse();
@@ -62,7 +62,7 @@ namespace AlneRia.SilverlightViewer
             ellipse.Margin = new System.Windows.Thickness(-width * 0.5, -height * 0.5, 0, 0);
             ellipse.SetValue(Canvas.LeftProperty, x);
             ellipse.SetValue(Canvas.TopProperty, y);
-            ellipse.Fill = fillBrush.GetBrush();
+            ellipse.Fill = fillBrush.ParseBrush();
             this.ApplyPenToShape(outerLine, ellipse);
             DrawingCanvas.Children.Add(ellipse);
         }
@@ -75,10 +75,10 @@ namespace AlneRia.SilverlightViewer
         /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
         protected override void DrawLineCore(IEnumerable<HScreenCoordinate> screenPoints, HPen linePen, double xOffset, double yOffset)
         {
-            Guard.ArgumentNull(screenPoints, "screenPoints");
-            Guard.ArgumentNull(linePen, "linePen");
-            Guard.ArgumentNotNaN(xOffset, "xOffset");
-            Guard.ArgumentNotNaN(yOffset, "yOffset");
+            HPrecondition.CheckArgumentNull(screenPoints, "screenPoints");
+            HPrecondition.CheckArgumentNull(linePen, "linePen");
+            HPrecondition.CheckArgumentNan(xOffset, "xOffset");
+            HPrecondition.CheckArgumentNan(yOffset, "yOffset");
             double prevScreenX = double.MaxValue;
             double prevScreenY = double.MaxValue;
             PointCollection pointCollection = new PointCollection();
@@ -111,9 +111,9 @@ namespace AlneRia.SilverlightViewer
         /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
         protected override void DrawAreaCore(List<HScreenCoordinate[]> screenPoints, HPen outerLine, HBrush fillBrush, double xOffset, double yOffset)
         {
-            Guard.ArgumentNull(screenPoints, "screenPoints");
-            Guard.ArgumentNull(outerLine, "outlinePen");
-            Guard.ArgumentNull(fillBrush, "fillBrush");
+            HPrecondition.CheckArgumentNull(screenPoints, "screenPoints");
+            HPrecondition.CheckArgumentNull(outerLine, "outlinePen");
+            HPrecondition.CheckArgumentNull(fillBrush, "fillBrush");
             Collection<HScreenCoordinate[]> ldScreenPoints = new Collection<HScreenCoordinate[]>();
             foreach (HScreenCoordinate[] partialScreenPoints in screenPoints)
             {
@@ -160,7 +160,7 @@ namespace AlneRia.SilverlightViewer
                         }
                         if (fillBrush != null)
                         {
-                            polygon.Fill = fillBrush.GetBrush();
+                            polygon.Fill = fillBrush.ParseBrush();
                         }
                         DrawingCanvas.Children.Add(polygon);
                     }
@@ -220,7 +220,7 @@ namespace AlneRia.SilverlightViewer
                     }
                     if (fillBrush != null)
                     {
-                        path.Fill = fillBrush.GetBrush();
+                        path.Fill = fillBrush.ParseBrush();
                     }
                     DrawingCanvas.Children.Add(path);
                     break;
@@ -238,12 +238,12 @@ namespace AlneRia.SilverlightViewer
         /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
         protected override void DrawRectangleCore(HScreenCoordinate screenPoint, double width, double height, HPen outerLine, HBrush fillBrush, double xOffset, double yOffset)
         {
-            Guard.ArgumentNull(outerLine, "outerLine");//非空
-            Guard.ArgumentNull(fillBrush, "fillBrush");//非空
-            Guard.ArgumentRange(width, "width");//不为0
-            Guard.ArgumentRange(height, "height");//不为0
-            Guard.ArgumentNotNaN(xOffset, "xOffset");//不为NAN
-            Guard.ArgumentNotNaN(yOffset, "yOffset");//不为NAN
+            HPrecondition.CheckArgumentNull(outerLine, "outerLine");//非空
+            HPrecondition.CheckArgumentNull(fillBrush, "fillBrush");//非空
+            HPrecondition.CheckNotLessZero(width, "width");//不为0
+            HPrecondition.CheckNotLessZero(height, "height");//不为0
+            HPrecondition.CheckArgumentNan(xOffset, "xOffset");//不为NAN
+            HPrecondition.CheckArgumentNan(yOffset, "yOffset");//不为NAN
             double x = screenPoint.X + xOffset;
             double y = screenPoint.Y + yOffset;
             Rectangle rect = new Rectangle();
@@ -252,7 +252,7 @@ namespace AlneRia.SilverlightViewer
             rect.Margin = new System.Windows.Thickness(-width * 0.5, -height * 0.5, 0, 0);
             rect.SetValue(Canvas.LeftProperty, x);
             rect.SetValue(Canvas.TopProperty, y);
-            rect.Fill = fillBrush.GetBrush();
+            rect.Fill = fillBrush.ParseBrush();
             this.ApplyPenToShape(outerLine, rect);
             DrawingCanvas.Children.Add(rect);
         }
@@ -268,14 +268,14 @@ namespace AlneRia.SilverlightViewer
         /// <param name="opacity">指定图像的不透明度。</param>
         protected override void DrawBitmapImageCore(HScreenCoordinate screenPoint, double width, double height, HImageSource imageSource, double xOffset, double yOffset, double opacity = 1)
         {
-            Guard.ArgumentNull(imageSource, "imageSource");
-            Guard.ArgumentNotNaN(opacity, "opacity");
-            Guard.ArgumentRange(opacity, "opacity");
+            HPrecondition.CheckArgumentNull(imageSource, "imageSource");
+            HPrecondition.CheckArgumentNan(opacity, "opacity");
+            HPrecondition.CheckNotLessZero(opacity, "opacity");
             double x = screenPoint.X + xOffset;
             double y = screenPoint.Y + yOffset;
 
             Image img = new Image();
-            img.Source = imageSource.GetBitmapImage();
+            img.Source = imageSource.ParseImageSource();
             img.SetValue(Canvas.LeftProperty, x);
             img.SetValue(Canvas.TopProperty, y);
             img.Stretch = Stretch.Fill;
@@ -297,7 +297,7 @@ namespace AlneRia.SilverlightViewer
         /// <param name="shape">需要设置画笔信息的形状对象。</param>
         protected void ApplyPenToShape(HPen pen, Shape shape)
         {
-            SvUtility.ApplyPenToShape(pen, shape);
+            pen.ApplyPen(shape);
         }
         /// <summary>
         /// 执行绘制文本的操作。
@@ -311,15 +311,15 @@ namespace AlneRia.SilverlightViewer
         /// <param name="offsetY">注记在y轴方向的偏移量。</param>
         protected override void DrawTextCore(HScreenCoordinate screenCoordinate, string fieldValue, HFont font, HBrush foreground, double rotation, double offsetX = 0, double offsetY = 0)
         {
-            Guard.ArgumentPositive(font.FontSize, "fontSize");
+            HPrecondition.CheckNotLessZero(font.FontSize, "fontSize");
             if (fieldValue.Length == 0)
             {
                 return;
             }
             TextBlock textBlock = new TextBlock();
             textBlock.Text = fieldValue;
-            SvUtility.ApplyFontToControl(font, textBlock);
-            textBlock.Foreground = foreground.GetBrush();
+            font.ApplyFont(textBlock);
+            textBlock.Foreground = foreground.ParseBrush();
             double width = textBlock.ActualWidth;
             double height = textBlock.ActualHeight;
             double widthDiv2 = width * 0.5;

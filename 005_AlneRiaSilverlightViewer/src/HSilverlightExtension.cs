@@ -78,7 +78,7 @@ namespace AlneRia.SilverlightViewer
             }
             else
             {
-                throw new System.NotSupportedException(Resource.NotSupportedException);
+                throw new System.NotSupportedException(Res.HSilverlightExtension_NotSupportedBrush);
             }
         }
 

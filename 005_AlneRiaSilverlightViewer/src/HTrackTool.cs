@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -202,6 +203,17 @@ namespace AlneRia.SilverlightViewer
                 if (_HashMouseHandler.ContainsKey(_trackMode))
                     this.MouseHandler = _HashMouseHandler[_trackMode];
             }
+        }
+        #endregion
+
+        #region TrackFinished
+        public event EventHandler<HTrackFinishedEventArgs> TrackFinished;
+
+        internal void OnTrackFinished(HTrackFinishedEventArgs e)
+        {
+            EventHandler<HTrackFinishedEventArgs> handler = TrackFinished;
+            if (handler != null)
+                handler(this, e);
         }
         #endregion
 

@@ -48,7 +48,7 @@ namespace AlneRia.SilverlightViewer
             Rectangle rect = new Rectangle();
             rect.Width = bitmap.PixelWidth;
             rect.Height = bitmap.PixelHeight;
-            rect.Fill = fillBrush.GetBrush();
+            rect.Fill = fillBrush.ParseBrush();
             bitmap.Render(rect, null);
         }
         /// <summary>
@@ -63,18 +63,18 @@ namespace AlneRia.SilverlightViewer
         /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
         protected override void DrawEllipseCore(HScreenCoordinate screenPoint, double width, double height, HPen outerLine, HBrush fillBrush, double xOffset, double yOffset)
         {
-            Guard.ArgumentNull(outerLine, "outerLine");
-            Guard.ArgumentNull(fillBrush, "fillBrush");
-            Guard.ArgumentRange(width, "width");
-            Guard.ArgumentRange(height, "height");
-            Guard.ArgumentNotNaN(xOffset, "xOffset");
-            Guard.ArgumentNotNaN(yOffset, "yOffset");
+            HPrecondition.CheckArgumentNull(outerLine, "outerLine");
+            HPrecondition.CheckArgumentNull(fillBrush, "fillBrush");
+            HPrecondition.CheckNotLessZero(width, "width");
+            HPrecondition.CheckNotLessZero(height, "height");
+            HPrecondition.CheckArgumentNan(xOffset, "xOffset");
+            HPrecondition.CheckArgumentNan(yOffset, "yOffset");
             double x = screenPoint.X + xOffset - width * 0.5;
             double y = screenPoint.Y + yOffset - height * 0.5;
             Ellipse ellipse = new Ellipse();
             ellipse.Width = width;
             ellipse.Height = height;
-            ellipse.Fill = fillBrush.GetBrush();
+            ellipse.Fill = fillBrush.ParseBrush();
             TranslateTransform transform = new TranslateTransform();
             transform.X = x;
             transform.Y = y;
@@ -90,10 +90,10 @@ namespace AlneRia.SilverlightViewer
         /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
         protected override void DrawLineCore(IEnumerable<HScreenCoordinate> screenPoints, HPen linePen, double xOffset, double yOffset)
         {
-            Guard.ArgumentNull(screenPoints, "screenPoints");
-            Guard.ArgumentNull(linePen, "linePen");
-            Guard.ArgumentNotNaN(xOffset, "xOffset");
-            Guard.ArgumentNotNaN(yOffset, "yOffset");
+            HPrecondition.CheckArgumentNull(screenPoints, "screenPoints");
+            HPrecondition.CheckArgumentNull(linePen, "linePen");
+            HPrecondition.CheckArgumentNan(xOffset, "xOffset");
+            HPrecondition.CheckArgumentNan(yOffset, "yOffset");
             double prevScreenX = double.MaxValue;
             double prevScreenY = double.MaxValue;
             PointCollection pointCollection = new PointCollection();
@@ -126,9 +126,9 @@ namespace AlneRia.SilverlightViewer
         /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
         protected override void DrawAreaCore(List<HScreenCoordinate[]> screenPoints, HPen outerLine, HBrush fillBrush, double xOffset, double yOffset)
         {
-            Guard.ArgumentNull(screenPoints, "screenPoints");
-            Guard.ArgumentNull(outerLine, "outlinePen");
-            Guard.ArgumentNull(fillBrush, "fillBrush");
+            HPrecondition.CheckArgumentNull(screenPoints, "screenPoints");
+            HPrecondition.CheckArgumentNull(outerLine, "outlinePen");
+            HPrecondition.CheckArgumentNull(fillBrush, "fillBrush");
             Collection<HScreenCoordinate[]> ldScreenPoints = new Collection<HScreenCoordinate[]>();
             foreach (HScreenCoordinate[] partialScreenPoints in screenPoints)
             {
@@ -175,7 +175,7 @@ namespace AlneRia.SilverlightViewer
                         }
                         if (fillBrush != null)
                         {
-                            polygon.Fill = fillBrush.GetBrush();
+                            polygon.Fill = fillBrush.ParseBrush();
                         }
                         bitmap.Render(polygon, null);
                     }
@@ -235,7 +235,7 @@ namespace AlneRia.SilverlightViewer
                     }
                     if (fillBrush != null)
                     {
-                        path.Fill = fillBrush.GetBrush();
+                        path.Fill = fillBrush.ParseBrush();
                     }
                     bitmap.Render(path, null);
                     break;
@@ -253,18 +253,18 @@ namespace AlneRia.SilverlightViewer
         /// <param name="yOffset">指定屏幕点在y轴方向的偏移量。</param>
         protected override void DrawRectangleCore(HScreenCoordinate screenPoint, double width, double height, HPen outerLine, HBrush fillBrush, double xOffset, double yOffset)
         {
-            Guard.ArgumentNull(outerLine, "outerLine");//非空
-            Guard.ArgumentNull(fillBrush, "fillBrush");//非空
-            Guard.ArgumentRange(width, "width");//不为0
-            Guard.ArgumentRange(height, "height");//不为0
-            Guard.ArgumentNotNaN(xOffset, "xOffset");//不为NAN
-            Guard.ArgumentNotNaN(yOffset, "yOffset");//不为NAN
+            HPrecondition.CheckArgumentNull(outerLine, "outerLine");//非空
+            HPrecondition.CheckArgumentNull(fillBrush, "fillBrush");//非空
+            HPrecondition.CheckNotLessZero(width, "width");//不为0
+            HPrecondition.CheckNotLessZero(height, "height");//不为0
+            HPrecondition.CheckArgumentNan(xOffset, "xOffset");//不为NAN
+            HPrecondition.CheckArgumentNan(yOffset, "yOffset");//不为NAN
             double x = screenPoint.X + xOffset - width * 0.5;
             double y = screenPoint.Y + yOffset - height * 0.5;
             Rectangle rect = new Rectangle();
             rect.Width = width;
             rect.Height = height;
-            rect.Fill = fillBrush.GetBrush();
+            rect.Fill = fillBrush.ParseBrush();
             TranslateTransform transform = new TranslateTransform();
             transform.X = x;
             transform.Y = y;
@@ -283,13 +283,13 @@ namespace AlneRia.SilverlightViewer
         /// <param name="opacity">指定图像的不透明度。</param>
         protected override void DrawBitmapImageCore(HScreenCoordinate screenPoint, double width, double height, HImageSource imageSource, double xOffset, double yOffset, double opacity = 1)
         {
-            Guard.ArgumentNull(imageSource, "imageSource");
-            Guard.ArgumentNotNaN(opacity, "opacity");
-            Guard.ArgumentRange(opacity, "opacity");
+            HPrecondition.CheckArgumentNull(imageSource, "imageSource");
+            HPrecondition.CheckArgumentNan(opacity, "opacity");
+            HPrecondition.CheckNotLessZero(opacity, "opacity");
             double x = screenPoint.X + xOffset;
             double y = screenPoint.Y + yOffset;
             Image img = new Image();
-            img.Source = imageSource.GetBitmapImage();
+            img.Source = imageSource.ParseImageSource();
             img.Stretch = Stretch.Fill;
             img.Opacity = opacity;
             if (!double.IsNaN(width))
@@ -312,11 +312,11 @@ namespace AlneRia.SilverlightViewer
         /// <param name="shape">需要设置画笔信息的形状对象。</param>
         protected void ApplyPenToShape(HPen pen, Shape shape)
         {
-            shape.Stroke = pen.Brush.GetBrush();
-            shape.StrokeDashCap = pen.DashCap.GetPenLineCap();
-            shape.StrokeStartLineCap = pen.StartLineCap.GetPenLineCap();
-            shape.StrokeEndLineCap = pen.EndLineCap.GetPenLineCap();
-            shape.StrokeLineJoin = pen.LineJoin.GetPenLineJoin();
+            shape.Stroke = pen.Brush.ParseBrush();
+            shape.StrokeDashCap = pen.DashCap.ParsePenLineCap();
+            shape.StrokeStartLineCap = pen.StartLineCap.ParsePenLineCap();
+            shape.StrokeEndLineCap = pen.EndLineCap.ParsePenLineCap();
+            shape.StrokeLineJoin = pen.LineJoin.ParsePenLineJoin();
             if (pen.DashArray != null)
             {
                 
@@ -343,7 +343,7 @@ namespace AlneRia.SilverlightViewer
         /// <param name="offsetY">注记在y轴方向的偏移量。</param>
         protected override void DrawTextCore(HScreenCoordinate screenCoordinate, string fieldValue, HFont font, HBrush foreground, double rotation, double offsetX = 0, double offsetY = 0)
         {
-            Guard.ArgumentPositive(font.FontSize, "fontSize");
+            HPrecondition.CheckNotLessZero(font.FontSize, "fontSize");
             if (fieldValue.Length == 0)
             {
                 return;
@@ -368,7 +368,7 @@ namespace AlneRia.SilverlightViewer
             {
                 textBlock.FontWeight = System.Windows.FontWeights.Normal;
             }
-            textBlock.Foreground = foreground.GetBrush();
+            textBlock.Foreground = foreground.ParseBrush();
             double width = textBlock.ActualWidth;
             double height = textBlock.ActualHeight;
             double widthDiv2 = width * 0.5;

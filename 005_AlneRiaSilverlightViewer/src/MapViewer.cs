@@ -135,7 +135,7 @@ namespace AlneRia.SilverlightViewer
                 if (IsReady)
                 {
                     this.CurrentScale = HCalculator.GetScale(value, MapUnit, ActualWidth, ActualHeight);
-                    this.CurrentCenter = ShapeHelper.ToCenterPoint(value);
+                    this.CurrentCenter = value.ParsePoint();
                 }
             }
         }
@@ -313,7 +313,7 @@ namespace AlneRia.SilverlightViewer
         }
         public void Refresh()
         {
-            ViewerValidator.Validate(ViewportExtent, CurrentScale, new HPoint(CurrentCenter.X, CurrentCenter.Y), ClientScales);
+            HPrecondition.CheckArgumentInitExtentShape(ViewportExtent, CurrentScale, new HPoint(CurrentCenter.X, CurrentCenter.Y), ClientScales);
             var extent = ViewportExtent;
             if (extent == null)
             {
@@ -331,7 +331,7 @@ namespace AlneRia.SilverlightViewer
             var oldScale = CurrentScale;
             var snapedExtent = this.GetSnapedExtent(targetExtent);
             this.finishScale = HCalculator.GetScale(snapedExtent, MapUnit, ActualWidth, ActualHeight);
-            this.beginCenter = ShapeHelper.ToCenterPoint(snapedExtent);
+            this.beginCenter = snapedExtent.ParsePoint();
             if (Math.Abs(this.finishScale - oldScale) > 1)
             {
                 if (this.ExtentChangedType != HExtentChangedType.Pan)
@@ -443,7 +443,7 @@ namespace AlneRia.SilverlightViewer
             if (result.NewExtent != null)
             {
                 if (result.ExtentChangedType == HExtentChangedType.Pan)
-                    this.PanCenterTo(ShapeHelper.ToCenterPoint(result.NewExtent));
+                    this.PanCenterTo(result.NewExtent.ParsePoint());
                 else
                     this.Refresh(result.NewExtent);
             }
@@ -487,7 +487,7 @@ namespace AlneRia.SilverlightViewer
                 Dispatcher.BeginInvoke(new Action<object>(o => this.MapViewer_SizeChanged()), this);
                 return;
             }
-            ViewerValidator.Validate(this.viewportExtent, CurrentScale, new HPoint(CurrentCenter.X, CurrentCenter.Y), ClientScales);
+            HPrecondition.CheckArgumentInitExtentShape(this.viewportExtent, CurrentScale, new HPoint(CurrentCenter.X, CurrentCenter.Y), ClientScales);
             this.overlayContainer.Width = this.ActualWidth;
             this.overlayContainer.Height = this.ActualHeight;
             this.layoutContainer.Width = this.ActualWidth;
@@ -536,7 +536,7 @@ namespace AlneRia.SilverlightViewer
             if (type == HLicenseStatus.None)
             {
                 // Check the license key.
-                type = LicenseDecoder.CheckLicenseKey(LicenseKey);
+                type = HInternalOperator.CheckLicense(LicenseKey);
             }
             switch (type)
             {
@@ -779,7 +779,7 @@ namespace AlneRia.SilverlightViewer
                     handlers.Add(tool.MouseHandler);
                 }
             }
-            foreach (var tool in this.defaultTools.DefaultToolOrder)
+            foreach (var tool in this.defaultTools.Inners)
             {
                 if (tool.MouseHandler != null)
                 {

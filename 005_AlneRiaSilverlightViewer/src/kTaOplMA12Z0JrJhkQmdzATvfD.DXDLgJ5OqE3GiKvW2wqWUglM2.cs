@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using StaticFileResources;
 using AlneRia.Core;
 
 namespace AlneRia.SilverlightViewer {
@@ -38,7 +37,7 @@ namespace AlneRia.SilverlightViewer {
         }
 
         protected override void DrawCore(HRectangle boundingBox) {
-            Check.MapUnitIsSupported(this.MapOptions.MapUnit, "mapUnit");
+            HPrecondition.CheckArgumentGeographyUnitMetre(this.MapOptions.MapUnit, "mapUnit");
             base.DrawCore(boundingBox);
         }
 

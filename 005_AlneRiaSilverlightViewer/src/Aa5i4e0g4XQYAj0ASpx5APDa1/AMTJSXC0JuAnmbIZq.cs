@@ -7,6 +7,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
     using System.Net;
     using System.Xml.Linq;
     using AlneRia.Core;
+    using KmlSupport;
 
     /// <summary>
     /// 提供一些将 Kml 转换成 HFeature 的处理。
@@ -71,9 +72,9 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
         }
 
         private void ParsePlacemarks(XDocument kmlDocument, IEnumerable<XElement> placemarkElements) {
-            HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig style;
+            KmlStyle style;
             foreach (XElement element in placemarkElements) {
-                style = new HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig();
+                style = new KmlStyle();
 
                 XElement descriptionElement = element.Element(this.kmlNamespace + "description");
                 string description = descriptionElement == null ? "" : descriptionElement.Value;
@@ -118,7 +119,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
 
         private void OnExternalStyleDocumentOpened(object sender, OpenReadCompletedEventArgs e) {
             CArYOMTrLDZXSrGtFNkPE.ALXCbjLsO tempParams = (CArYOMTrLDZXSrGtFNkPE.ALXCbjLsO)e.UserState;
-            HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig style = new HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig();
+            KmlStyle style = new KmlStyle();
             if (e.Error == null) {
                 XDocument doc = XDocument.Load(e.Result);
                 this.ApplyStyleById(doc, tempParams.qq, style);
@@ -127,7 +128,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
         }
 
         private void AddGeometry(
-            string description, string name, HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig style, XElement element) {
+            string description, string name, KmlStyle style, XElement element) {
             XElement geometry = this.FindGeometryElement(element);
             if (geometry != null && geometry.Name != null) {
                 switch (geometry.Name.LocalName) {
@@ -176,7 +177,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             return null;
         }
 
-        private void ApplyStyleById(XDocument document, string styleId, HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig hstyle) {
+        private void ApplyStyleById(XDocument document, string styleId, KmlStyle hstyle) {
             if (!String.IsNullOrEmpty(styleId) && styleId.Substring(0, 1) == "#") {
                 styleId = styleId.Substring(1);
                 IEnumerable<XElement> styleElements = document.Descendants(this.kmlNamespace + "Style").Where(e => (string)e.Attribute("id") == styleId);
@@ -209,34 +210,34 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             return null;
         }
 
-        private void ApplyStyleElement(XElement styleElement, HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig hstyle) {
+        private void ApplyStyleElement(XElement styleElement, KmlStyle hstyle) {
             ApplyIconStyle(styleElement, hstyle);
 
             XElement lineStyle = styleElement.Element(this.kmlNamespace + "LineStyle");
             if (lineStyle != null) {
                 XElement lineColor = lineStyle.Element(this.kmlNamespace + "color");
                 if (lineColor != null) {
-                    hstyle.ANR0ixSAQqty = this.ParseKmlColor(lineColor.Value);
+                    hstyle.LineColor = this.ParseKmlColor(lineColor.Value);
                 }
                 XElement lineWidth = lineStyle.Element(this.kmlNamespace + "width");
                 double width;
                 if (lineWidth != null && Double.TryParse(lineWidth.Value, out width)) {
-                    hstyle.ALXCbjLsO = width;
+                    hstyle.LineWidth = width;
                 }
             }
             XElement polygonStyle = styleElement.Element(this.kmlNamespace + "PolyStyle");
             if (polygonStyle != null) {
                 XElement polygonColor = polygonStyle.Element(this.kmlNamespace + "color");
                 if (polygonColor != null) {
-                    hstyle.ATVCg3g = this.ParseKmlColor(polygonColor.Value);
+                    hstyle.FillColor = this.ParseKmlColor(polygonColor.Value);
                 }
                 XElement fill = polygonStyle.Element(this.kmlNamespace + "fill");
                 if (fill != null) {
-                    hstyle.APEp5Axw2U3L = this.ParseKmlBoolean(fill.Value);
+                    hstyle.Fill = this.ParseKmlBoolean(fill.Value);
                 }
                 XElement outline = polygonStyle.Element(this.kmlNamespace + "outline");
                 if (outline != null) {
-                    hstyle.ARrFOq2BwW4atIR = this.ParseKmlBoolean(outline.Value);
+                    hstyle.Outline = this.ParseKmlBoolean(outline.Value);
                 }
             }
         }
@@ -252,14 +253,14 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             return Boolean.Parse(trimmed);
         }
 
-        private void ApplyIconStyle(XElement styleElement, HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig hstyle) {
+        private void ApplyIconStyle(XElement styleElement, KmlStyle hstyle) {
             XElement iconStyle = styleElement.Element(this.kmlNamespace + "IconStyle");
             if (iconStyle != null) {
                 XElement icon = iconStyle.Element(this.kmlNamespace + "Icon");
                 if (icon != null) {
                     XElement href = icon.Element(this.kmlNamespace + "href");
                     if (href != null) {
-                        hstyle.qp = href.Value;
+                        hstyle.IconHref = href.Value;
                     }
                 }
                 XElement hotSpot = iconStyle.Element(this.kmlNamespace + "hotSpot");
@@ -270,7 +271,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
                         if (xAttribute != null) {
                             double x;
                             if (Double.TryParse(xAttribute.Value, out x)) {
-                                hstyle.ADJEQHlujnlKuXJCqNJl7dhnEvljuDeNDv6W = x;
+                                hstyle.HotSpotX = x;
                             }
                         }
                     }
@@ -281,7 +282,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
                         if (yAttribute != null) {
                             double y;
                             if (Double.TryParse(yAttribute.Value, out y)) {
-                                hstyle.AFVo7pxvL47skx4uLj1EdNh5bl = y;
+                                hstyle.HotSpotY = y;
                             }
                         }
                     }
@@ -289,12 +290,12 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
                 XElement headingElement = iconStyle.Element(this.kmlNamespace + "heading");
                 double height;
                 if (headingElement != null && Double.TryParse(headingElement.Value, out height)) {
-                    hstyle.AHFAmZDR = height;
+                    hstyle.IconHeading = height;
                 }
                 XElement scaleElement = iconStyle.Element(this.kmlNamespace + "scale");
                 double scale;
                 if (scaleElement != null && Double.TryParse(scaleElement.Value, out scale)) {
-                    hstyle.AJCx48Y8q = scale;
+                    hstyle.IconScale = scale;
                 }
             }
         }
@@ -322,7 +323,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             return HColor.FromArgb(a, r, g, b);
         }
 
-        private void AddPolygon(HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig hstyle, XElement geometryElement, string description, string name) {
+        private void AddPolygon(KmlStyle hstyle, XElement geometryElement, string description, string name) {
             HPolygon polygon = new HPolygon();
             XElement outerElement = geometryElement.Element(this.kmlNamespace + "outerBoundaryIs");
             if (outerElement != null) {
@@ -341,12 +342,12 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
 
             HBrush brush = new HSolidColorBrush();
             HPen pen = new HPen();
-            if (hstyle.APEp5Axw2U3L) {
-                brush = new HSolidColorBrush(hstyle.ATVCg3g);
+            if (hstyle.Fill) {
+                brush = new HSolidColorBrush(hstyle.FillColor);
             }
-            if (hstyle.ARrFOq2BwW4atIR) {
-                pen.Brush = new HSolidColorBrush(hstyle.ANR0ixSAQqty);
-                pen.Width = hstyle.ALXCbjLsO;
+            if (hstyle.Outline) {
+                pen.Brush = new HSolidColorBrush(hstyle.LineColor);
+                pen.Width = hstyle.LineWidth;
             }
 
             if (polygon.OuterRing.Points.Count > 0) {
@@ -354,15 +355,15 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
                 this.valueSymbol.SymbolItems.Add(new HValueSymbolItem(idString, new HAreaSymbol(brush, pen)));
                 HFeature feature = new HFeature(polygon);
                 feature.FieldValues.Add(StandardFieldName, idString);
-                feature.FieldValues.Add("Heading", hstyle.AHFAmZDR.ToString(CultureInfo.InvariantCulture));
-                feature.FieldValues.Add("Scale", hstyle.AJCx48Y8q.ToString(CultureInfo.InvariantCulture));
+                feature.FieldValues.Add("Heading", hstyle.IconHeading.ToString(CultureInfo.InvariantCulture));
+                feature.FieldValues.Add("Scale", hstyle.IconScale.ToString(CultureInfo.InvariantCulture));
                 feature.FieldValues.Add("Description", description);
                 feature.FieldValues.Add("Name", name);
                 this.features.Add(feature);
             }
         }
 
-        private void AddLinearRing(HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig hstyle, XElement geometryElement, string description, string name) {
+        private void AddLinearRing(KmlStyle hstyle, XElement geometryElement, string description, string name) {
             XElement coordinatesElment = geometryElement.Element(this.kmlNamespace + "coordinates");
             if (coordinatesElment != null) {
                 Collection<HPoint> points = this.ParseCoordinates(coordinatesElment);
@@ -370,22 +371,22 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
                     HRing ring = new HRing(points);
                     HPen pen = new HPen();
                     HBrush brush = new HSolidColorBrush();
-                    if (hstyle.ANR0ixSAQqty != null) {
-                        pen.Brush = new HSolidColorBrush(hstyle.ANR0ixSAQqty);
+                    if (hstyle.LineColor != null) {
+                        pen.Brush = new HSolidColorBrush(hstyle.LineColor);
                     }
-                    if (hstyle.ALXCbjLsO != 0) {
-                        pen.Width = hstyle.ALXCbjLsO;
+                    if (hstyle.LineWidth != 0) {
+                        pen.Width = hstyle.LineWidth;
                     }
-                    if (hstyle.APEp5Axw2U3L) {
-                        brush = new HSolidColorBrush(hstyle.ATVCg3g);
+                    if (hstyle.Fill) {
+                        brush = new HSolidColorBrush(hstyle.FillColor);
                     }
 
                     string idString = (this.features.Count + 1).ToString(CultureInfo.InvariantCulture);
                     this.valueSymbol.SymbolItems.Add(new HValueSymbolItem(idString, new HAreaSymbol(brush, pen)));
                     HFeature feature = new HFeature(ring);
                     feature.FieldValues.Add(StandardFieldName, idString);
-                    feature.FieldValues.Add("Heading", hstyle.AHFAmZDR.ToString(CultureInfo.InvariantCulture));
-                    feature.FieldValues.Add("Scale", hstyle.AJCx48Y8q.ToString(CultureInfo.InvariantCulture));
+                    feature.FieldValues.Add("Heading", hstyle.IconHeading.ToString(CultureInfo.InvariantCulture));
+                    feature.FieldValues.Add("Scale", hstyle.IconScale.ToString(CultureInfo.InvariantCulture));
                     feature.FieldValues.Add("Description", description);
                     feature.FieldValues.Add("Name", name);
                     this.features.Add(feature);
@@ -393,26 +394,26 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             }
         }
 
-        private void AddLineString(HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig hstyle, XElement geometryElement, string description, string name) {
+        private void AddLineString(KmlStyle hstyle, XElement geometryElement, string description, string name) {
             XElement coordinatesElment = geometryElement.Element(this.kmlNamespace + "coordinates");
             if (coordinatesElment != null) {
                 Collection<HPoint> points = this.ParseCoordinates(coordinatesElment);
                 if (points != null && points.Count > 0) {
                     HLineString lineString = new HLineString(points);
                     HPen pen = new HPen();
-                    if (hstyle.ANR0ixSAQqty != null) {
-                        pen.Brush = new HSolidColorBrush(hstyle.ANR0ixSAQqty);
+                    if (hstyle.LineColor != null) {
+                        pen.Brush = new HSolidColorBrush(hstyle.LineColor);
                     }
-                    if (hstyle.ALXCbjLsO != 0) {
-                        pen.Width = hstyle.ALXCbjLsO;
+                    if (hstyle.LineWidth != 0) {
+                        pen.Width = hstyle.LineWidth;
                     }
 
                     string idString = (this.features.Count + 1).ToString(CultureInfo.InvariantCulture);
                     this.valueSymbol.SymbolItems.Add(new HValueSymbolItem(idString, new HLineSymbol(pen)));
                     HFeature feature = new HFeature(lineString);
                     feature.FieldValues.Add(StandardFieldName, idString);
-                    feature.FieldValues.Add("Heading", hstyle.AHFAmZDR.ToString(CultureInfo.InvariantCulture));
-                    feature.FieldValues.Add("Scale", hstyle.AJCx48Y8q.ToString(CultureInfo.InvariantCulture));
+                    feature.FieldValues.Add("Heading", hstyle.IconHeading.ToString(CultureInfo.InvariantCulture));
+                    feature.FieldValues.Add("Scale", hstyle.IconScale.ToString(CultureInfo.InvariantCulture));
                     feature.FieldValues.Add("Description", description);
                     feature.FieldValues.Add("Name", name);
                     this.features.Add(feature);
@@ -420,26 +421,26 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             }
         }
 
-        private void AddPoint(HMsI7Pl37O6mQDc1Rb9KvNb8J1Qt.AKs2pQL6amRVFF0C0JuGfHUl1ig hstyle, XElement geometryElement, string description, string name) {
+        private void AddPoint(KmlStyle hstyle, XElement geometryElement, string description, string name) {
             XElement coordinatesElment = geometryElement.Element(this.kmlNamespace + "coordinates");
             if (coordinatesElment != null) {
                 HPoint point = this.ParsePoint(coordinatesElment.Value);
                 if (point != null) {
                     HPointSymbol symbol = null;
-                    if (!String.IsNullOrEmpty(hstyle.qp)) {
-                        symbol = new HBitmapPointSymbol(new HUriImageSource(new Uri(hstyle.qp, UriKind.RelativeOrAbsolute)));
-                        if (hstyle.ADJEQHlujnlKuXJCqNJl7dhnEvljuDeNDv6W != 0) {
-                            symbol.OffsetX = hstyle.ADJEQHlujnlKuXJCqNJl7dhnEvljuDeNDv6W;
+                    if (!String.IsNullOrEmpty(hstyle.IconHref)) {
+                        symbol = new HBitmapPointSymbol(new HUriImageSource(new Uri(hstyle.IconHref, UriKind.RelativeOrAbsolute)));
+                        if (hstyle.HotSpotX != 0) {
+                            symbol.OffsetX = hstyle.HotSpotX;
                         }
-                        if (hstyle.AFVo7pxvL47skx4uLj1EdNh5bl != 0) {
-                            symbol.OffsetY = hstyle.AFVo7pxvL47skx4uLj1EdNh5bl;
+                        if (hstyle.HotSpotY != 0) {
+                            symbol.OffsetY = hstyle.HotSpotY;
                         }
                     } else {
                         symbol = new HSimplePointSymbol();
-                        if (hstyle.APEp5Axw2U3L) {
-                            ((HSimplePointSymbol)symbol).FillBrush = new HSolidColorBrush(hstyle.ATVCg3g);
+                        if (hstyle.Fill) {
+                            ((HSimplePointSymbol)symbol).FillBrush = new HSolidColorBrush(hstyle.FillColor);
                         }
-                        if (hstyle.ARrFOq2BwW4atIR) {
+                        if (hstyle.Outline) {
                             ((HSimplePointSymbol)symbol).OuterLine = new HPen(HColor.FromArgb(100, HColors.Black), 1);
                         }
                     }
@@ -448,8 +449,8 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
                     string idString = (this.features.Count + 1).ToString(CultureInfo.InvariantCulture);
                     this.valueSymbol.SymbolItems.Add(new HValueSymbolItem(idString, symbol));
                     feature.FieldValues.Add(StandardFieldName, idString);
-                    feature.FieldValues.Add("Heading", hstyle.AHFAmZDR.ToString(CultureInfo.InvariantCulture));
-                    feature.FieldValues.Add("Scale", hstyle.AJCx48Y8q.ToString(CultureInfo.InvariantCulture));
+                    feature.FieldValues.Add("Heading", hstyle.IconHeading.ToString(CultureInfo.InvariantCulture));
+                    feature.FieldValues.Add("Scale", hstyle.IconScale.ToString(CultureInfo.InvariantCulture));
                     feature.FieldValues.Add("Description", description);
                     feature.FieldValues.Add("Name", name);
                     this.features.Add(feature);

@@ -47,5 +47,17 @@ namespace KmlSupport {
             get;
             set;
         }
+        internal string IconHref {
+            get;
+            set;
+        }
+        internal double HotSpotX {
+            get;
+            set;
+        }
+        internal double HotSpotY {
+            get;
+            set;
+        }
     }
 }
