@@ -1,6 +1,6 @@
 namespace AlneRia.Core
 {
-	/// Draws areas (polygons, multipolygons, rectangles): filled with a brush, outlined with a pen.
+	/// Draws areas (polygons, multipolygons, rectangles, rings): filled with a brush, outlined with a pen.
 	public class HAreaSymbol : HSymbol
 	{
 		HBrush myFillBrush;
@@ -32,7 +32,7 @@ namespace AlneRia.Core
 					renderer.DrawArea(polygon.GetPaths(), myOutlinePen, myFillBrush, 0, 0);
 				}
 			}
-			else if (feature.Shape is HPolygon || feature.Shape is HRectangle)
+			else if (feature.Shape is HPolygon || feature.Shape is HRectangle || feature.Shape is HRing)
 			{
 				renderer.DrawArea(feature.Shape.GetPaths(), myOutlinePen, myFillBrush, 0, 0);
 			}

@@ -147,7 +147,7 @@ namespace AlneRia.Tests
 				symbol.Draw(new HFeature(new HRing(new[] { new HPoint(0, 0), new HPoint(0, 10), new HPoint(0, 0) })), renderer);
 			}
 
-			Assert.Equal(new[] { "bitmap (0,100) -10,-34", "bitmap (100,0) -10,-34", "line (0,100) (0,90) (0,100)", "area 2 rings of 4" }, renderer.Calls);
+			Assert.Equal(new[] { "bitmap (0,100) -10,-34", "bitmap (100,0) -10,-34", "line (0,100) (0,90) (0,100)", "area 2 rings of 4", "area 1 rings of 3" }, renderer.Calls);
 		}
 
 		[Fact]
