@@ -1,5 +1,6 @@
 using System.IO;
 using System.Windows.Controls;
+using AlneRia.Core;
 using AlneRia.SilverlightViewer;
 
 namespace SilverlightViewer_GetStartSamples
