@@ -111,6 +111,11 @@ namespace AlneRia.Core
 			}
 			return multipoint.GetEnvelope();
 		}
+		/// How many metres a map unit stands for, by the inches of the scale conversions.
+		internal static double GetMetersPerUnit(HGeographyUnit unit)
+		{
+			return GetInchesPerUnit(unit) * 0.0254;
+		}
 		static double GetInchesPerUnit(HGeographyUnit unit)
 		{
 			switch (unit)

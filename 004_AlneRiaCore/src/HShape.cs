@@ -102,7 +102,7 @@ namespace AlneRia.Core
 		/// Moves the shape in place by offsets given in the distance unit, on a map in the shape unit.
 		public void TranslateByOffset(double xOffset, double yOffset, HGeographyUnit shapeUnit, HDistanceUnit distanceUnit)
 		{
-			double ratio = GetMeters(distanceUnit) / GetMeters(shapeUnit);
+			double ratio = GetMeters(distanceUnit) / HCalculator.GetMetersPerUnit(shapeUnit);
 			Transform(point => new HPoint(point.X + xOffset * ratio, point.Y + yOffset * ratio));
 		}
 		/// A copy of the shape, scaled by the ratio about the centre of its envelope.
@@ -140,16 +140,6 @@ namespace AlneRia.Core
 				case HDistanceUnit.Mile: return 1609.344;
 				case HDistanceUnit.UsSurveyFeet: return 1200.0 / 3937;
 				case HDistanceUnit.Yard: return 0.9144;
-				default: throw new NotSupportedException(unit.ToString());
-			}
-		}
-		static double GetMeters(HGeographyUnit unit)
-		{
-			switch (unit)
-			{
-				case HGeographyUnit.Meter: return 1;
-				case HGeographyUnit.Feet: return 0.3048;
-				case HGeographyUnit.DecimalDegree: return 111319.49079327358;
 				default: throw new NotSupportedException(unit.ToString());
 			}
 		}

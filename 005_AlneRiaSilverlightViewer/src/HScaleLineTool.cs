@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
+using AlneRia.Core;
 
 namespace AlneRia.SilverlightViewer
 {
@@ -12,8 +13,6 @@ namespace AlneRia.SilverlightViewer
     public class HScaleLineTool : HTool
     {
         private const double MaxBarWidth = 100;
-        private const double MetersPerInch = 0.0254;
-        private const double ScreenDpi = 96;
 
         private FrameworkElement scaleBar;
         private TextBlock scaleLabel;
@@ -46,8 +45,8 @@ namespace AlneRia.SilverlightViewer
             {
                 return;
             }
-            // At 1:scale, one pixel (1/96 inch) stands for scale/96 inches of ground, whatever the map unit.
-            double metersPerPixel = ParentMap.CurrentScale * MetersPerInch / ScreenDpi;
+            // At 1:scale a pixel stands for the same ground whatever the map unit: the resolution of a map in metres.
+            double metersPerPixel = HCalculator.ConvertToResolution(ParentMap.CurrentScale, HGeographyUnit.Meter);
             double maxMeters = MaxBarWidth * metersPerPixel;
             double power = Math.Pow(10, Math.Floor(Math.Log10(maxMeters)));
             double meters = maxMeters >= 5 * power ? 5 * power : maxMeters >= 2 * power ? 2 * power : power;
