@@ -74,25 +74,25 @@ namespace AlneRia.Core
 					throw new NotSupportedException(unit.ToString());
 			}
 		}
-		/// The tiles that cover the extent at the resolution, counted from the top left corner of the whole world:
+		/// The tiles of the whole world that cover the extent at the resolution, counted from the world's top left corner:
 		/// a cell's column and row are the tile's x and y of the web tile schemes.
 		public static Collection<HCell> GetCells(double resolution, HRectangle extent, HGeographyUnit unit, double tileWidth, double tileHeight)
 		{
 			HRectangle maxExtent = GetMaxExtent(unit);
 			double cellWidth = SnapToWorld(tileWidth * resolution, maxExtent.Width);
 			double cellHeight = SnapToWorld(tileHeight * resolution, maxExtent.Height);
-			long firstColumn = (long)Math.Floor((extent.Left - maxExtent.Left) / cellWidth);
-			long lastColumn = (long)Math.Ceiling((extent.Right - maxExtent.Left) / cellWidth) - 1;
-			long firstRow = (long)Math.Floor((maxExtent.Top - extent.Top) / cellHeight);
-			long lastRow = (long)Math.Ceiling((maxExtent.Top - extent.Bottom) / cellHeight) - 1;
+			double firstColumn = Math.Max(0, Math.Floor((extent.Left - maxExtent.Left) / cellWidth));
+			double lastColumn = Math.Min(Math.Ceiling(maxExtent.Width / cellWidth), Math.Ceiling((extent.Right - maxExtent.Left) / cellWidth)) - 1;
+			double firstRow = Math.Max(0, Math.Floor((maxExtent.Top - extent.Top) / cellHeight));
+			double lastRow = Math.Min(Math.Ceiling(maxExtent.Height / cellHeight), Math.Ceiling((maxExtent.Top - extent.Bottom) / cellHeight)) - 1;
 			Collection<HCell> cells = new Collection<HCell>();
-			for (long row = firstRow; row <= lastRow; row++)
+			for (double row = firstRow; row <= lastRow; row++)
 			{
-				for (long column = firstColumn; column <= lastColumn; column++)
+				for (double column = firstColumn; column <= lastColumn; column++)
 				{
 					double left = maxExtent.Left + column * cellWidth;
 					double top = maxExtent.Top - row * cellHeight;
-					cells.Add(new HCell(row, column, new HRectangle(left, top, left + cellWidth, top - cellHeight)));
+					cells.Add(new HCell((long)row, (long)column, new HRectangle(left, top, left + cellWidth, top - cellHeight)));
 				}
 			}
 			return cells;

@@ -69,6 +69,17 @@ namespace AlneRia.Tests
 		}
 
 		[Fact]
+		public void CellsStopAtTheWorldsEdges()
+		{
+			double level1 = HCalculator.ConvertToResolution(HMapScaleSet.GetVirtualEarthMapScaleList()[1], HGeographyUnit.Meter);
+			HRectangle wider = new HRectangle(-3e7, 3e7, 3e7, -3e7);
+			Collection<HCell> cells = HCalculator.GetCells(level1, wider, HGeographyUnit.Meter, 256, 256);
+			Assert.Equal(new[] { "0,0", "0,1", "1,0", "1,1" }, System.Linq.Enumerable.Select(cells, c => c.Row + "," + c.Column));
+			HRectangle unset = new HRectangle(double.PositiveInfinity, double.PositiveInfinity, double.PositiveInfinity, double.PositiveInfinity);
+			Assert.Empty(HCalculator.GetCells(level1, unset, HGeographyUnit.Meter, 256, 256));
+		}
+
+		[Fact]
 		public void ViewExtentIsCoveredByWholeTiles()
 		{
 			HRectangle extent = HCalculator.GetBoundingBox(new HPoint(0, 0), 577791.71, HGeographyUnit.Meter, 800, 600);
