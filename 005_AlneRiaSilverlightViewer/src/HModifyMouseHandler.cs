@@ -51,23 +51,7 @@ namespace AlneRia.SilverlightViewer
         protected override void RedrawCore()
         {
             base.RedrawCore();
-            switch (this.HandlerRedrawMode)
-            {
-                case HHandlerRedrawMode.RedrawBoth:
-                    this.ProcessOverlay.Refresh();
-                    this.FeatureOverlay.Refresh();
-                    this.VerticeOverlay.Refresh();
-                    break;
-                case HHandlerRedrawMode.RedrawHistoryOverlay:
-                    this.FeatureOverlay.Refresh();
-                    break;
-                case HHandlerRedrawMode.RedrawTrackOverlay:
-                    this.ProcessOverlay.Refresh();
-                    this.VerticeOverlay.Refresh();
-                    break;
-                default:
-                    break;
-            }
+            RefreshOverlays(this.HandlerRedrawMode, this.ProcessOverlay, this.FeatureOverlay, this.VerticeOverlay);
         }
         protected override HMouseToolResult ViewerMouseLeftClickCore(HMouseToolEventArgs args)
         {

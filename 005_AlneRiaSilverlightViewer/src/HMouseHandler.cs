@@ -31,6 +31,31 @@ namespace AlneRia.SilverlightViewer
 
         #endregion
 
+        /// <summary>
+        /// Refreshes the overlays that the redraw mode names: the process, feature and vertice overlays, the feature
+        /// overlay alone, or the process and vertice overlays.
+        /// </summary>
+        protected static void RefreshOverlays(HHandlerRedrawMode mode, HOverlay processOverlay, HOverlay featureOverlay, HOverlay verticeOverlay)
+        {
+            switch (mode)
+            {
+                case HHandlerRedrawMode.RedrawBoth:
+                    processOverlay.Refresh();
+                    featureOverlay.Refresh();
+                    verticeOverlay.Refresh();
+                    break;
+                case HHandlerRedrawMode.RedrawHistoryOverlay:
+                    featureOverlay.Refresh();
+                    break;
+                case HHandlerRedrawMode.RedrawTrackOverlay:
+                    processOverlay.Refresh();
+                    verticeOverlay.Refresh();
+                    break;
+                default:
+                    break;
+            }
+        }
+
         #region Mouse Event
 
         #region MouseMove
