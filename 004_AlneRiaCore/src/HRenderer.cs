@@ -14,22 +14,6 @@ namespace AlneRia.Core
 		{
 			get { return myNativeImage; }
 		}
-		public HRectangle RenderingWorldExtent
-		{
-			get { return myRenderingWorldExtent; }
-		}
-		public HGeographyUnit MapUnit
-		{
-			get { return myMapUnit; }
-		}
-		public double ScreenWidth
-		{
-			get { return myScreenWidth; }
-		}
-		public double ScreenHeight
-		{
-			get { return myScreenHeight; }
-		}
 		/// The scale at which the renderer draws.
 		public double Scale
 		{

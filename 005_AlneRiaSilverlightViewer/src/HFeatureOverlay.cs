@@ -12,11 +12,6 @@ namespace AlneRia.SilverlightViewer
     {
         private HLayer layer = new HLayer(null);
 
-        public HFeatureOverlay()
-            : this(Guid.NewGuid().ToString())
-        {
-        }
-
         public HFeatureOverlay(string id)
             : base(id)
         {

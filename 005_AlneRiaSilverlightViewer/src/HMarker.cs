@@ -11,11 +11,6 @@ namespace AlneRia.SilverlightViewer
         {
         }
 
-        public HMarker(string id)
-            : base(id)
-        {
-        }
-
         public event EventHandler PositionChanged;
 
         protected override void OnPositionChanged(EventArgs e)

@@ -16,11 +16,6 @@ namespace AlneRia.SilverlightViewer
         private HMapOptions mapOptions;
         private HRectangle previousExtent;
 
-        protected HOverlay()
-            : this(Guid.NewGuid().ToString())
-        {
-        }
-
         protected HOverlay(string id)
         {
             this.id = id;

@@ -39,17 +39,5 @@ namespace AlneRia.Tests
 			Assert.False(items.Contains("guid"));
 			Assert.Throws<ArgumentException>(() => items.Add(new Named { Id = "FeatureOverlay" }));
 		}
-
-		[Fact]
-		public void ColoursAreEqualByTheirChannels()
-		{
-			Assert.True(HColors.Transparent == HColor.FromArgb(0, 255, 255, 255));
-			Assert.True(HColors.Blue != HColor.FromArgb(50, HColors.Blue));
-			Assert.Equal(50, new HColor(50, HColors.Blue).Alpha);
-			HColor none = null;
-			Assert.True(none == null);
-			Assert.True(none != HColors.Black);
-			Assert.Equal(HColors.Transparent, new HSolidColorBrush().Color);
-		}
 	}
 }

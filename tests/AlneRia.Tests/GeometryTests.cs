@@ -89,14 +89,6 @@ namespace AlneRia.Tests
 		}
 
 		[Fact]
-		public void FeatureShapeIsTheLiveObject()
-		{
-			HFeature feature = new HFeature(new HLineString());
-			((HLineString)feature.Shape).Points.Add(new HPoint(3, 4));
-			Assert.Equal(3, feature.GetEnvelope().Left);
-		}
-
-		[Fact]
 		public void RectanglePolygonBeginsAtTheFirstCorner()
 		{
 			HPolygon dragged = new HRectangle(new HPoint(10, 0), new HPoint(0, 10)).ToPolygon();

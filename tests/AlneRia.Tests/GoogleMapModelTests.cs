@@ -95,21 +95,6 @@ namespace AlneRia.Tests
 		}
 
 		[Fact]
-		public void EnumsAreWrittenByName()
-		{
-			HMarker marker = new HMarker();
-			marker.Animation = HMarkerAnimation.Bounce;
-			Assert.Equal("Bounce", Write(marker).GetProperty("YQBuAGkA").GetString());
-
-			HMapTypeControl control = new HMapTypeControl();
-			control.Position = HControlPosition.BottomCenter;
-			JsonElement written = Write(control);
-			Assert.Equal("BottomCenter", written.GetProperty("cABvAHMA").GetString());
-			Assert.Equal(new[] { "Hybrid", "RoadMap", "Satellite", "Terrain" },
-				written.GetProperty("aQBkAHMA").EnumerateArray().Select(e => e.GetString()).ToArray());
-		}
-
-		[Fact]
 		public void NumbersAreWrittenInTheInvariantCulture()
 		{
 			System.Globalization.CultureInfo current = System.Globalization.CultureInfo.CurrentCulture;

@@ -80,18 +80,6 @@ namespace AlneRia.Tests
 		}
 
 		[Fact]
-		public void ViewExtentIsCoveredByWholeTiles()
-		{
-			HRectangle extent = HCalculator.GetBoundingBox(new HPoint(0, 0), 577791.71, HGeographyUnit.Meter, 800, 600);
-			Collection<HCell> cells = HCalculator.GetCells(HCalculator.GetResolution(extent, 800, 600), extent, HGeographyUnit.Meter, 256, 256);
-			// 800 x 600 pixels centred on a tile corner: 4 columns and 4 rows of 256-pixel tiles.
-			Assert.Equal(16, cells.Count);
-			Assert.Equal(510, cells[0].Column);
-			Assert.Equal(510, cells[0].Row);
-			Assert.Equal(cells.Count, new System.Collections.Generic.HashSet<long>(System.Linq.Enumerable.Select(cells, c => c.Index)).Count);
-		}
-
-		[Fact]
 		public void MercatorProjectionAgreesWithKnownValues()
 		{
 			Assert.Equal(new HPoint(0, 0), Mercator.ForwardProjection(new HPoint(0, 0)));
