@@ -77,7 +77,7 @@ namespace AlneRia.SilverlightViewer
             sb.Append(_urls[i].AbsoluteUri);
             double scale = HCalculator.GetScale(cell.BoundingBox, this.MapOptions.MapUnit, this.TileSize.Width, this.TileSize.Height);
             int snapedLevel = HCalculator.GetSnapedZoomLevel(scale, this.MapOptions.ClientScales);
-            sb.AppendFormat(CultureInfo.InvariantCulture, "/{0}", snapedLevel);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0}", snapedLevel);
             sb.AppendFormat(CultureInfo.InvariantCulture, "/{0}", cell.Column);
             sb.AppendFormat(CultureInfo.InvariantCulture, "/{0}.png", cell.Row);
             Uri uri = new Uri(sb.ToString());

@@ -74,6 +74,12 @@ namespace AlneRia.SilverlightViewer
 
         protected override HMouseToolResult ViewerMouseLeftClickCore(HMouseToolEventArgs args)
         {
+            if (!this.isTracking)
+            {
+                // The button's release, which comes before the click, has already finished this point.
+                return new HMouseToolResult { IsEventFallThrough = false };
+            }
+
             HMouseToolResult result = base.ViewerMouseMoveCore(args);
 
             this.VerticeOverlay.InternalFeatures.Clear();

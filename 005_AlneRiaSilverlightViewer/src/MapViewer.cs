@@ -498,6 +498,13 @@ namespace AlneRia.SilverlightViewer
                 Rect = new Rect(0, 0, this.ActualWidth, this.ActualHeight)
             };
             this.mapContainer.Clip = rect;
+            if (this.viewportExtent == null && double.IsInfinity(CurrentCenter.X))
+            {
+                // Neither extent nor centre set: open on the whole world of the map unit at the default scale.
+                // OnCurrentCenterChanged places that view and draws it.
+                this.CurrentCenter = HCalculator.GetMaxExtent(MapUnit).ParsePoint();
+                return;
+            }
             if (this.viewportExtent == null)
             {
                 this.viewportExtent =
@@ -737,6 +744,11 @@ namespace AlneRia.SilverlightViewer
                     break;
                 }
             }
+            // A pan ends with the button's release, or with its animation if that still runs.
+            if (this.ExtentChangedType == HExtentChangedType.Pan && !this.scaleStoryboardRuning)
+            {
+                this.ExtentChangedType = HExtentChangedType.None;
+            }
             this.OnViewerMouseLeftButtonUp(args);
         }
         private void DoViewerMouseLeftButtonDown(object sender, MouseButtonEventArgs args)
@@ -857,10 +869,16 @@ namespace AlneRia.SilverlightViewer
         private void scaleStoryboard_Completed(object sender, EventArgs e)
         {
             this.ResetOverlayScale();
+            var center = this.CurrentCenter;
             this.ViewportExtent = HCalculator.GetBoundingBox(
                 new HPoint(this.beginCenter.X, this.beginCenter.Y),
                 this.finishScale, MapUnit, ActualWidth, ActualHeight);
             this.ExtentChangedType = HExtentChangedType.None;
+            if (this.CurrentCenter == center)
+            {
+                // A zoom about the same centre: OnCurrentCenterChanged did not draw the new scale.
+                this.Refresh();
+            }
         }
         private void panStoryboard_Completed(object sender, EventArgs e)
         {

@@ -7,7 +7,8 @@ namespace AlneRia.SilverlightViewer
     /// <summary>
     /// The viewer's mouse events, from the element under the map's overlays. A left button pressed and released without
     /// moving is a click; a second click soon after the first is also a double click. ViewerMouseDown comes before
-    /// ViewerMouseLeftButtonDown.
+    /// ViewerMouseLeftButtonDown. The element captures the mouse while the button is down, so that the release reaches it
+    /// wherever it happens.
     /// </summary>
     internal class ViewerMouseEvents
     {
@@ -42,12 +43,14 @@ namespace AlneRia.SilverlightViewer
         {
             this.isDown = true;
             this.downPosition = e.GetPosition(this.element);
+            this.element.CaptureMouse();
             Raise(this.ViewerMouseDown, e);
             Raise(this.ViewerMouseLeftButtonDown, e);
         }
 
         private void OnMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            this.element.ReleaseMouseCapture();
             Raise(this.ViewerMouseLeftButtonUp, e);
             Point position = e.GetPosition(this.element);
             if (this.isDown && Math.Abs(position.X - this.downPosition.X) <= ClickDistance && Math.Abs(position.Y - this.downPosition.Y) <= ClickDistance)
