@@ -7,7 +7,7 @@ public class Program {
         
         string ProductCode = "28404C35-077F-4932-8AE0-E87809D62463";
         string WinSysDir = System.Environment.GetFolderPath(Environment.SpecialFolder.System);
-        ProcessStartInfo psi = new ProcessStartInfo(WinSysDir + @"\msiexec.exe", @"/i " + ProductCode);
+        ProcessStartInfo psi = new ProcessStartInfo(WinSysDir + @"\msiexec.exe", @"/x {" + ProductCode + "}");
         Process.Start(psi);
         System.Environment.Exit(0);
     }

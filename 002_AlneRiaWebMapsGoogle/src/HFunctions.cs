@@ -16,10 +16,10 @@ namespace AlneRia.WebMaps.Google
             var subs = url.TrimEnd('&').Split('&');
             foreach (var sub in subs)
             {
-                var argv = sub.Split('=');
+                var argv = sub.Split(new[] { '=' }, 2);
                 if (argv.Length == 2)
                 {
-                    args.Add(argv[0], argv[1]);
+                    args[argv[0]] = argv[1];
                 }
             }
             return args;

@@ -100,7 +100,10 @@ namespace AlneRia.WebMaps.Google
             {
                 JsonWriter.WriteObject(json, StringDecoder.Decode("cwBzAHoA"), this.ScaledSize.Value);
             }
-            JsonWriter.WriteString(json, StringDecoder.Decode("dQByAGkA"), this.Uri.OriginalString);
+            if (this.Uri != null)
+            {
+                JsonWriter.WriteString(json, StringDecoder.Decode("dQByAGkA"), this.Uri.OriginalString);
+            }
             JsonWriter.EndObject(json);
         }
     }

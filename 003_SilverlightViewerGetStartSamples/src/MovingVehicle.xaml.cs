@@ -33,7 +33,7 @@ namespace SilverlightViewer_GetStartSamples
                 if (temp.IndexOf(",") != -1)
                 {
                     string[] positionStr = temp.Split(',');
-                    this.polygon.OuterRing.Points.Add(new HPoint(double.Parse(positionStr[0]), double.Parse(positionStr[1])));
+                    this.polygon.OuterRing.Points.Add(new HPoint(double.Parse(positionStr[0], CultureInfo.InvariantCulture), double.Parse(positionStr[1], CultureInfo.InvariantCulture)));
                 }
             }
 

@@ -20,11 +20,13 @@ namespace SilverlightViewer_GetStartSamples
 
             featureOverlay.DataProvider.Projection = new HMercatorProjection();
             string s = string.Empty;
-            StreamReader sr = new StreamReader(stream);
-            while (!string.IsNullOrEmpty(s = sr.ReadLine()))
+            using (StreamReader sr = new StreamReader(stream))
             {
-                HFeature f = new HFeature(s);
-                featureOverlay.InternalFeatures.Add(f);
+                while (!string.IsNullOrEmpty(s = sr.ReadLine()))
+                {
+                    HFeature f = new HFeature(s);
+                    featureOverlay.InternalFeatures.Add(f);
+                }
             }
 
             HAreaSymbol areaSymbol = new HAreaSymbol(new HSolidColorBrush(new HColor(50, HColors.Blue)), new HPen(new HColor(50, HColors.Blue), 1));

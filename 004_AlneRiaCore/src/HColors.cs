@@ -71,7 +71,7 @@ namespace AlneRia.Core {
 		public static HColor ScrollBar { get { return new HColor("ScrollBar", 255, 212, 208, 200); } }
 
 		/// The SystemColors.Window system color.
-		public static HColor Window { get { return new HColor("Window", 255, 182, 222, 187); } }
+		public static HColor Window { get { return new HColor("Window", 255, 255, 255, 255); } }
 
 		/// The SystemColors.WindowFrame system color.
 		public static HColor WindowFrame { get { return new HColor("WindowFrame", 255, 0, 0, 0); } }

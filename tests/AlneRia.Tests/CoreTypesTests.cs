@@ -39,5 +39,11 @@ namespace AlneRia.Tests
 			Assert.False(items.Contains("guid"));
 			Assert.Throws<ArgumentException>(() => items.Add(new Named { Id = "FeatureOverlay" }));
 		}
+
+		[Fact]
+		public void WindowSystemColourIsWhite()
+		{
+			Assert.Equal(HColor.FromArgb(255, 255, 255, 255), HColors.Window);
+		}
 	}
 }

@@ -28,7 +28,7 @@ namespace AlneRia.Tests
 			Thread.Sleep(200);
 			string report = File.ReadAllText(record);
 			File.Delete(record);
-			Assert.Contains("called with: /i 28404C35-077F-4932-8AE0-E87809D62463", report);
+			Assert.Contains("called with: /x {28404C35-077F-4932-8AE0-E87809D62463}", report);
 		}
 	}
 }
