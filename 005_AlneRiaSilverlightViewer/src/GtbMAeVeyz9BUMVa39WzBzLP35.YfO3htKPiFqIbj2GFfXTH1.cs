@@ -36,6 +36,7 @@ namespace AlneRia.SilverlightViewer {
                     foreach (HFeature feature in reader.qr) {
                         this.InternalFeatures.Add(feature);
                     }
+                    this.SymbolLevels.Clear();
                     this.SymbolLevels.Add(new HSymbolLevel(reader.qs));
                 }
             }

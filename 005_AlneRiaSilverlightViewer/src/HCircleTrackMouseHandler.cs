@@ -95,7 +95,7 @@ namespace AlneRia.SilverlightViewer
         {
             double distanceX = Math.Abs(endPoint.X - _center.X) * 2.0;
             double distanceY = Math.Abs(endPoint.Y - _center.Y) * 2.0;
-            double distance = Math.Min(distanceX, distanceY);
+            double distance = Math.Sqrt(distanceX * distanceX + distanceY * distanceY);
 
             return new HEllipse(_center, distance, distance);
         }

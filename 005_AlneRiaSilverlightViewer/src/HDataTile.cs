@@ -65,7 +65,7 @@ namespace AlneRia.SilverlightViewer
         {
             if (m_BackgroundWorker == null) { return; }
 
-            if (!e.Cancelled && e.Result != null && !m_BackgroundWorker.CancellationPending)
+            if (e.Error == null && !e.Cancelled && e.Result != null && !m_BackgroundWorker.CancellationPending)
             {
                 m_PixelsRenderer.CommitTransition();
 
@@ -100,22 +100,26 @@ namespace AlneRia.SilverlightViewer
 
                 // "drawing" state lock.
                 System.Threading.Monitor.Enter(layer);
-
-                bool openedFlag = false;
-                if (!layer.IsOpened)
+                try
                 {
-                    layer.Open();
-                    openedFlag = true;
+                    bool openedFlag = false;
+                    if (!layer.IsOpened)
+                    {
+                        layer.Open();
+                        openedFlag = true;
+                    }
+
+                    layer.Draw(this.m_PixelsRenderer);
+
+                    if (openedFlag)
+                    {
+                        layer.Close();
+                    }
                 }
-
-                layer.Draw(this.m_PixelsRenderer);
-
-                if (openedFlag)
+                finally
                 {
-                    layer.Close();
+                    System.Threading.Monitor.Exit(layer);
                 }
-
-                System.Threading.Monitor.Exit(layer);
             }
 
             e.Result = m_WriteableBitmap;

@@ -412,7 +412,8 @@ namespace AlneRia.SilverlightViewer
 
 				if (!(clientScale > screenScale && clientScale < maxScale && tileWidth < maxTileCount && tileHeight < maxTileCount))
 				{
-					break;
+					clientScaleIndex++;
+					continue;
 				}
 
 				// 2011.02.09 - 큰 Zoom 레벨에서도 캐시를 이용할 수 있는 Grid 셀 생성.

@@ -82,16 +82,10 @@ namespace AlneRia.SilverlightViewer
                 // 正在选择放大范围。
                 //
 
-                double x = (double)this.selectingRect.GetValue(Canvas.LeftProperty);
-                double y = (double)this.selectingRect.GetValue(Canvas.TopProperty);
-                if (x > args.ScreenX)
-                {
-                    this.selectingRect.SetValue(Canvas.LeftProperty, (double)args.ScreenX);
-                }
-                if (y > args.ScreenY)
-                {
-                    this.selectingRect.SetValue(Canvas.TopProperty, (double)args.ScreenY);
-                }
+                double x = this.startPoint.X;
+                double y = this.startPoint.Y;
+                this.selectingRect.SetValue(Canvas.LeftProperty, Math.Min(x, (double)args.ScreenX));
+                this.selectingRect.SetValue(Canvas.TopProperty, Math.Min(y, (double)args.ScreenY));
 
                 this.selectingRect.Width = Math.Abs(args.ScreenX - x);
                 this.selectingRect.Height = Math.Abs(args.ScreenY - y);
@@ -118,6 +112,7 @@ namespace AlneRia.SilverlightViewer
             {
                 // 通过选择区域放大。
                 this.isSelecting = true;
+                this.startPoint = new Point(args.ScreenX, args.ScreenY);
 
                 if (this.selectingRect != null)
                 {
@@ -362,7 +357,7 @@ namespace AlneRia.SilverlightViewer
                 if (sc1 > sc2)
                 {
                     newExtent = HCalculator.GetBoundingBox(
-                        new HPoint(0, 0), sc1, unit, width, height);
+                        restrictExtent.Centroid, sc1, unit, width, height);
                 }
                 else if (extent.Top > restrictExtent.Top
                     || extent.Left < restrictExtent.Left

@@ -303,11 +303,11 @@ namespace AlneRia.SilverlightViewer
             HSolidColorBrush outlineColorBush = outerLine.Brush as HSolidColorBrush;
             if (fillColorBush != null)
             {
-                _renderTarget.FillRectangle((int)xc, (int)yc, (int)width, (int)height, fillColorBush.Color.ParseColor());
+                _renderTarget.FillRectangle((int)xc, (int)yc, (int)(xc + width), (int)(yc + height), fillColorBush.Color.ParseColor());
             }
             if (outlineColorBush != null)
             {
-                _renderTarget.DrawRectangle((int)xc, (int)yc, (int)width, (int)height, outlineColorBush.Color.ParseColor());
+                _renderTarget.DrawRectangle((int)xc, (int)yc, (int)(xc + width), (int)(yc + height), outlineColorBush.Color.ParseColor());
             }
         }
 
@@ -334,8 +334,8 @@ namespace AlneRia.SilverlightViewer
             double xc = screenPoint.X + xOffset - width * 0.5;
             double yc = screenPoint.Y + yOffset - height * 0.5;
 
-            if (fillBrush != HColors.Transparent) _renderTarget.FillRectangle((int)xc, (int)yc, (int)width, (int)height, fillBrush.ParseColor());
-            if (outerLine != HColors.Transparent) _renderTarget.DrawRectangle((int)xc, (int)yc, (int)width, (int)height, outerLine.ParseColor());
+            if (fillBrush != HColors.Transparent) _renderTarget.FillRectangle((int)xc, (int)yc, (int)(xc + width), (int)(yc + height), fillBrush.ParseColor());
+            if (outerLine != HColors.Transparent) _renderTarget.DrawRectangle((int)xc, (int)yc, (int)(xc + width), (int)(yc + height), outerLine.ParseColor());
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace AlneRia.SilverlightViewer
             if (imageSource == null) throw new ArgumentNullException("imageSource");
 
             if (opacity < 0.0) throw new ArgumentOutOfRangeException("opacity");
-            if (opacity <= 0.0) throw new ArgumentOutOfRangeException("opacity");
+            if (double.IsNaN(opacity)) throw new ArgumentOutOfRangeException("opacity");
 
             double xc = screenPoint.X + xOffset;
             double yc = screenPoint.Y + yOffset;
@@ -392,6 +392,7 @@ namespace AlneRia.SilverlightViewer
             shape.StrokeLineJoin = pen.LineJoin.ParsePenLineJoin();
             if (pen.DashArray != null)
             {
+                shape.StrokeDashArray = new DoubleCollection();
                 foreach (double number in pen.DashArray)
                 {
                     double value = (double)number;

@@ -54,7 +54,7 @@ namespace AlneRia.SilverlightViewer
 
         protected override HMouseToolResult ViewerMouseLeftButtonUpCore(HMouseToolEventArgs args)
         {
-            HMouseToolResult result = base.ViewerMouseMoveCore(args);
+            HMouseToolResult result = base.ViewerMouseLeftButtonUpCore(args);
 
             this.VerticeOverlay.InternalFeatures.Clear();
 
@@ -80,7 +80,7 @@ namespace AlneRia.SilverlightViewer
                 return new HMouseToolResult { IsEventFallThrough = false };
             }
 
-            HMouseToolResult result = base.ViewerMouseMoveCore(args);
+            HMouseToolResult result = base.ViewerMouseLeftClickCore(args);
 
             this.VerticeOverlay.InternalFeatures.Clear();
 

@@ -157,8 +157,9 @@ namespace AlneRia.SilverlightViewer
             {
                 if (value != this._relatedPosition)
                 {
-                    this.OnRelatedPositionChanged(new HRelatedPositionChangedEventArgs(this._relatedPosition, value));
+                    HRelatedPositionChangedEventArgs e = new HRelatedPositionChangedEventArgs(this._relatedPosition, value);
                     this._relatedPosition = value;
+                    this.OnRelatedPositionChanged(e);
                 }
             }
         }

@@ -19,6 +19,7 @@ namespace AlneRia.SilverlightViewer
             path.StrokeLineJoin = pen.LineJoin.ParsePenLineJoin();
             if (pen.DashArray != null)
             {
+                path.StrokeDashArray = new DoubleCollection();
                 foreach (double e in pen.DashArray)
                 {
                     double element = (double)e;

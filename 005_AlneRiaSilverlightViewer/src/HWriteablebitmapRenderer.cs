@@ -49,6 +49,7 @@ namespace AlneRia.SilverlightViewer
             rect.Width = bitmap.PixelWidth;
             rect.Height = bitmap.PixelHeight;
             rect.Fill = fillBrush.ParseBrush();
+            Array.Clear(bitmap.Pixels, 0, bitmap.Pixels.Length);
             bitmap.Render(rect, null);
         }
         /// <summary>
@@ -265,6 +266,7 @@ namespace AlneRia.SilverlightViewer
             rect.Width = width;
             rect.Height = height;
             rect.Fill = fillBrush.ParseBrush();
+            Array.Clear(bitmap.Pixels, 0, bitmap.Pixels.Length);
             TranslateTransform transform = new TranslateTransform();
             transform.X = x;
             transform.Y = y;
@@ -319,7 +321,7 @@ namespace AlneRia.SilverlightViewer
             shape.StrokeLineJoin = pen.LineJoin.ParsePenLineJoin();
             if (pen.DashArray != null)
             {
-                
+                shape.StrokeDashArray = new DoubleCollection();
                 foreach (double item in pen.DashArray)
                 {
                         double d=(double)item;                     

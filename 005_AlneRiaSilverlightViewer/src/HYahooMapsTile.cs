@@ -27,9 +27,17 @@ namespace AlneRia.SilverlightViewer
             WebClient doc = new WebClient();
             doc.DownloadStringCompleted += (sender, evt) =>
             {
+                if (evt.Error != null || evt.Cancelled)
+                {
+                    return;
+                }
                 string result = evt.Result;
                 int firstPosition = result.IndexOf("\">");
                 int secondPosition = result.IndexOf("</Result>");
+                if (firstPosition < 0 || secondPosition < firstPosition + 2)
+                {
+                    return;
+                }
                 string uriString = result.Substring(0, secondPosition).Substring(firstPosition + 2);
                 Uri uri = new Uri(uriString, UriKind.Absolute);
                 

@@ -1,7 +1,7 @@
 // Stand-in for the drawing helpers of the WriteableBitmapEx library, which HPixelsRenderer calls and no package
 // registry serves for Silverlight 5. Written from HPixelsRenderer's calls: only the members it uses. They draw into
 // Silverlight's WriteableBitmap.Pixels (premultiplied ARGB, one int a pixel), overwriting what is there; what falls
-// outside the bitmap is left out. Ellipses take their bounding box by two corners; rectangles take x, y, width, height.
+// outside the bitmap is left out. Ellipses and rectangles take their bounding box by two corners (the second one just outside it).
 namespace System.Windows.Media.Imaging
 {
     using System.Collections.Generic;
@@ -87,18 +87,18 @@ namespace System.Windows.Media.Imaging
             }
         }
 
-        public static void FillRectangle(this WriteableBitmap bitmap, int x, int y, int width, int height, Color color)
+        public static void FillRectangle(this WriteableBitmap bitmap, int x1, int y1, int x2, int y2, Color color)
         {
             int pixel = ToPixel(color);
-            for (int row = y; row < y + height; row++)
+            for (int row = y1; row < y2; row++)
             {
-                FillRow(bitmap, x, x + width - 1, row, pixel);
+                FillRow(bitmap, x1, x2 - 1, row, pixel);
             }
         }
 
-        public static void DrawRectangle(this WriteableBitmap bitmap, int x, int y, int width, int height, Color color)
+        public static void DrawRectangle(this WriteableBitmap bitmap, int x1, int y1, int x2, int y2, Color color)
         {
-            bitmap.DrawPolyline(new int[] { x, y, x + width - 1, y, x + width - 1, y + height - 1, x, y + height - 1, x, y }, color);
+            bitmap.DrawPolyline(new int[] { x1, y1, x2 - 1, y1, x2 - 1, y2 - 1, x1, y2 - 1, x1, y1 }, color);
         }
 
         private static int ToPixel(Color color)

@@ -63,5 +63,18 @@ namespace AlneRia.Tests
 			Assert.Equal(HColors.Lime, ((HSolidColorBrush)symbol.FillBrush).Color);
 			Assert.Equal(new HPoint(1, 2), Assert.Single(reader.qr).Shape);
 		}
+
+		[Fact]
+		public void MultiGeometryGivesAFeatureForEachOfItsGeometries()
+		{
+			AMTJSXC0JuAnmbIZq reader = new AMTJSXC0JuAnmbIZq(XDocument.Parse(
+				@"<kml><Placemark><name>Two</name><MultiGeometry><Point><coordinates>1,2</coordinates></Point>
+				<LineString><coordinates>0,0 3,4</coordinates></LineString></MultiGeometry></Placemark></kml>"));
+			reader.nw();
+
+			Assert.Equal(new[] { HWellKnownType.Point, HWellKnownType.LineString }, reader.qr.Select(f => f.WellKnownType));
+			Assert.All(reader.qr, f => Assert.Equal("Two", f.FieldValues["Name"]));
+			Assert.Equal(2, reader.qs.SymbolItems.Count);
+		}
 	}
 }

@@ -52,6 +52,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
 
         internal void nw() {
             this.features.Clear();
+            this.valueSymbol.SymbolItems.Clear();
 
             this.AKs2pQL6amRVFF0C0JuGfHUl1ig();
 
@@ -121,8 +122,10 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             CArYOMTrLDZXSrGtFNkPE.ALXCbjLsO tempParams = (CArYOMTrLDZXSrGtFNkPE.ALXCbjLsO)e.UserState;
             KmlStyle style = new KmlStyle();
             if (e.Error == null) {
-                XDocument doc = XDocument.Load(e.Result);
-                this.ApplyStyleById(doc, tempParams.qq, style);
+                using (System.IO.Stream stream = e.Result) {
+                    XDocument doc = XDocument.Load(stream);
+                    this.ApplyStyleById(doc, tempParams.qq, style);
+                }
             }
             this.AddGeometry(tempParams.ADJEQHlujnlKuXJCqNJl7dhnEvljuDeNDv6W, tempParams.AFVo7pxvL47skx4uLj1EdNh5bl, style, tempParams.AHFAmZDR);
         }
@@ -153,9 +156,11 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
                             description, name);
                         break;
                     case "MultiGeometry":
-                        this.AddGeometry(
-                            description, name, style,
-                            geometry);
+                        foreach (XElement child in geometry.Elements()) {
+                            this.AddGeometry(
+                                description, name, style,
+                                new XElement(geometry.Name, child));
+                        }
                         break;
                     default:
                         break;
@@ -316,6 +321,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
         }
 
         private HColor ParseKmlColor(string colorStr) {
+            colorStr = colorStr.Trim();
             byte a = Convert.ToByte(colorStr.Substring(0, 2), 16);
             byte b = Convert.ToByte(colorStr.Substring(2, 2), 16);
             byte g = Convert.ToByte(colorStr.Substring(4, 2), 16);

@@ -14,7 +14,7 @@ namespace AlneRia.Core
         {
             if (arg == null)
             {
-                throw new ArgumentNullException();
+                throw new ArgumentNullException(argName);
             }
         }
 
