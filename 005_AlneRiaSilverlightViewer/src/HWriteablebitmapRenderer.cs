@@ -266,7 +266,6 @@ namespace AlneRia.SilverlightViewer
             rect.Width = width;
             rect.Height = height;
             rect.Fill = fillBrush.ParseBrush();
-            Array.Clear(bitmap.Pixels, 0, bitmap.Pixels.Length);
             TranslateTransform transform = new TranslateTransform();
             transform.X = x;
             transform.Y = y;
