@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Xml.Linq;
-using Aa5i4e0g4XQYAj0ASpx5APDa1;
+using KmlSupport;
 using AlneRia.Core;
 using Xunit;
 
@@ -25,11 +25,11 @@ namespace AlneRia.Tests
 		[Fact]
 		public void KmlPlacemarksBecomeFeaturesWithTheirStyles()
 		{
-			AMTJSXC0JuAnmbIZq reader = new AMTJSXC0JuAnmbIZq(XDocument.Parse(Kml));
-			reader.nw();
+			KmlReader reader = new KmlReader(XDocument.Parse(Kml));
+			reader.Process();
 
-			Assert.Equal(new[] { "ALNERIASTANDARDKMLFIELDNAME", "Heading", "Scale", "Description", "Name" }, reader.qt);
-			HFeature[] features = reader.qr.ToArray();
+			Assert.Equal(new[] { "ALNERIASTANDARDKMLFIELDNAME", "Heading", "Scale", "Description", "Name" }, reader.Names);
+			HFeature[] features = reader.Features.ToArray();
 			Assert.Equal(new[] { HWellKnownType.Point, HWellKnownType.LineString, HWellKnownType.Polygon }, features.Select(f => f.WellKnownType));
 			Assert.Equal(new HPoint(-122.08, 37.42), features[0].Shape);
 			Assert.Equal("Dial", features[0].FieldValues["Name"]);
@@ -39,7 +39,7 @@ namespace AlneRia.Tests
 			Assert.Equal(3, ((HLineString)features[1].Shape).Points.Count);
 
 			// Each feature's standard field names the value-symbol item that draws it.
-			HValueSymbolItem[] items = reader.qs.SymbolItems.ToArray();
+			HValueSymbolItem[] items = reader.Symbol.SymbolItems.ToArray();
 			Assert.Equal(features.Select(f => f.FieldValues["ALNERIASTANDARDKMLFIELDNAME"]), items.Select(i => i.Value));
 			HBitmapPointSymbol pin = Assert.IsType<HBitmapPointSymbol>(items[0].Symbol);
 			Assert.Equal("Images/pin.png", ((HUriImageSource)pin.ImageSource).UriSource.OriginalString);
@@ -55,26 +55,26 @@ namespace AlneRia.Tests
 		[Fact]
 		public void PointWithoutIconIsASimplePoint()
 		{
-			AMTJSXC0JuAnmbIZq reader = new AMTJSXC0JuAnmbIZq(XDocument.Parse(
+			KmlReader reader = new KmlReader(XDocument.Parse(
 				@"<kml><Placemark><Style><PolyStyle><color>ff00ff00</color></PolyStyle></Style><Point><coordinates>1,2</coordinates></Point></Placemark></kml>"));
-			reader.nw();
+			reader.Process();
 
-			HSimplePointSymbol symbol = Assert.IsType<HSimplePointSymbol>(Assert.Single(reader.qs.SymbolItems).Symbol);
+			HSimplePointSymbol symbol = Assert.IsType<HSimplePointSymbol>(Assert.Single(reader.Symbol.SymbolItems).Symbol);
 			Assert.Equal(HColors.Lime, ((HSolidColorBrush)symbol.FillBrush).Color);
-			Assert.Equal(new HPoint(1, 2), Assert.Single(reader.qr).Shape);
+			Assert.Equal(new HPoint(1, 2), Assert.Single(reader.Features).Shape);
 		}
 
 		[Fact]
 		public void MultiGeometryGivesAFeatureForEachOfItsGeometries()
 		{
-			AMTJSXC0JuAnmbIZq reader = new AMTJSXC0JuAnmbIZq(XDocument.Parse(
+			KmlReader reader = new KmlReader(XDocument.Parse(
 				@"<kml><Placemark><name>Two</name><MultiGeometry><Point><coordinates>1,2</coordinates></Point>
 				<LineString><coordinates>0,0 3,4</coordinates></LineString></MultiGeometry></Placemark></kml>"));
-			reader.nw();
+			reader.Process();
 
-			Assert.Equal(new[] { HWellKnownType.Point, HWellKnownType.LineString }, reader.qr.Select(f => f.WellKnownType));
-			Assert.All(reader.qr, f => Assert.Equal("Two", f.FieldValues["Name"]));
-			Assert.Equal(2, reader.qs.SymbolItems.Count);
+			Assert.Equal(new[] { HWellKnownType.Point, HWellKnownType.LineString }, reader.Features.Select(f => f.WellKnownType));
+			Assert.All(reader.Features, f => Assert.Equal("Two", f.FieldValues["Name"]));
+			Assert.Equal(2, reader.Symbol.SymbolItems.Count);
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using Aa5i4e0g4XQYAj0ASpx5APDa1;
 using AlneRia.Core;
+using KmlSupport;
 
 namespace AlneRia.SilverlightViewer {
     public class HKmlFeatureOverlay : HMemoryFeatureOverlay {
@@ -26,18 +26,18 @@ namespace AlneRia.SilverlightViewer {
             set {
                 this.source = value;
                 if (this.source != null) {
-                    var reader = new AMTJSXC0JuAnmbIZq(System.Xml.Linq.XDocument.Load(value));
-                    reader.nw();
+                    var reader = new KmlReader(System.Xml.Linq.XDocument.Load(value));
+                    reader.Process();
                     this.FieldNames.Clear();
-                    foreach (string name in reader.qt) {
+                    foreach (string name in reader.Names) {
                         this.FieldNames.Add(name);
                     }
                     this.InternalFeatures.Clear();
-                    foreach (HFeature feature in reader.qr) {
+                    foreach (HFeature feature in reader.Features) {
                         this.InternalFeatures.Add(feature);
                     }
                     this.SymbolLevels.Clear();
-                    this.SymbolLevels.Add(new HSymbolLevel(reader.qs));
+                    this.SymbolLevels.Add(new HSymbolLevel(reader.Symbol));
                 }
             }
         }

@@ -1,4 +1,4 @@
-namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
+namespace KmlSupport {
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -7,12 +7,11 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
     using System.Net;
     using System.Xml.Linq;
     using AlneRia.Core;
-    using KmlSupport;
 
     /// <summary>
     /// 提供一些将 Kml 转换成 HFeature 的处理。
     /// </summary>
-    internal class AMTJSXC0JuAnmbIZq {
+    internal class KmlReader {
         private const string StandardFieldName = "ALNERIASTANDARDKMLFIELDNAME";
         private XNamespace kmlNamespace;
         private XDocument kmlDocument;
@@ -20,7 +19,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
         private HValueSymbol valueSymbol;
         private Collection<string> fieldNames;
 
-        internal AMTJSXC0JuAnmbIZq(XDocument kmlDocument) {
+        internal KmlReader(XDocument kmlDocument) {
             this.kmlDocument = kmlDocument;
             this.features = new Collection<HFeature>();
             this.valueSymbol = new HValueSymbol(StandardFieldName);
@@ -32,29 +31,29 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             this.fieldNames.Add("Name");
         }
 
-        public Collection<HFeature> qr {
+        public Collection<HFeature> Features {
             get {
                 return this.features;
             }
         }
 
-        public HValueSymbol qs {
+        public HValueSymbol Symbol {
             get {
                 return this.valueSymbol;
             }
         }
 
-        public Collection<string> qt {
+        public Collection<string> Names {
             get {
                 return this.fieldNames;
             }
         }
 
-        internal void nw() {
+        internal void Process() {
             this.features.Clear();
             this.valueSymbol.SymbolItems.Clear();
 
-            this.AKs2pQL6amRVFF0C0JuGfHUl1ig();
+            this.ReadNamespace();
 
             IEnumerable<XElement> schemaElements = this.kmlDocument.Descendants(this.kmlNamespace + "Schema");
             if (schemaElements != null) {
@@ -108,10 +107,10 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             if (styleUrl.StartsWith("http://") || styleUrl.StartsWith("https://")) {
                 string[] urls = styleUrl.Split(new char[] { '#' });
                 if (urls.Length == 2) {
-                    var tempParams = new CArYOMTrLDZXSrGtFNkPE.ALXCbjLsO('#' + urls[1], description, name, element);
+                    var pendingPlacemark = new KmlPendingPlacemark('#' + urls[1], description, name, element);
                     WebClient webClient = new WebClient();
                     webClient.OpenReadCompleted += this.OnExternalStyleDocumentOpened;
-                    webClient.OpenReadAsync(new Uri(urls[0]), tempParams);
+                    webClient.OpenReadAsync(new Uri(urls[0]), pendingPlacemark);
                     return true;
                 }
             }
@@ -119,15 +118,15 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
         }
 
         private void OnExternalStyleDocumentOpened(object sender, OpenReadCompletedEventArgs e) {
-            CArYOMTrLDZXSrGtFNkPE.ALXCbjLsO tempParams = (CArYOMTrLDZXSrGtFNkPE.ALXCbjLsO)e.UserState;
+            KmlPendingPlacemark pendingPlacemark = (KmlPendingPlacemark)e.UserState;
             KmlStyle style = new KmlStyle();
             if (e.Error == null) {
                 using (System.IO.Stream stream = e.Result) {
                     XDocument doc = XDocument.Load(stream);
-                    this.ApplyStyleById(doc, tempParams.qq, style);
+                    this.ApplyStyleById(doc, pendingPlacemark.StyleId, style);
                 }
             }
-            this.AddGeometry(tempParams.ADJEQHlujnlKuXJCqNJl7dhnEvljuDeNDv6W, tempParams.AFVo7pxvL47skx4uLj1EdNh5bl, style, tempParams.AHFAmZDR);
+            this.AddGeometry(pendingPlacemark.Description, pendingPlacemark.Name, style, pendingPlacemark.Element);
         }
 
         private void AddGeometry(
@@ -293,9 +292,9 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
                     }
                 }
                 XElement headingElement = iconStyle.Element(this.kmlNamespace + "heading");
-                double height;
-                if (headingElement != null && Double.TryParse(headingElement.Value, out height)) {
-                    hstyle.IconHeading = height;
+                double heading;
+                if (headingElement != null && Double.TryParse(headingElement.Value, out heading)) {
+                    hstyle.IconHeading = heading;
                 }
                 XElement scaleElement = iconStyle.Element(this.kmlNamespace + "scale");
                 double scale;
@@ -305,7 +304,7 @@ namespace Aa5i4e0g4XQYAj0ASpx5APDa1 {
             }
         }
 
-        internal void AKs2pQL6amRVFF0C0JuGfHUl1ig() {
+        internal void ReadNamespace() {
             if (this.kmlDocument.Root.HasAttributes) {
                 IEnumerable<XAttribute> attributes = this.kmlDocument.Root.Attributes();
                 foreach (XAttribute att in attributes) {
