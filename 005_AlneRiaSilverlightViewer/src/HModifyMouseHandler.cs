@@ -300,7 +300,7 @@ namespace AlneRia.SilverlightViewer
             }
             else
             {
-                HShape shape = (HShape)HShape.ScaleTo(sourceFeature.Shape, ratio);
+                HShape shape = HShape.ScaleTo(sourceFeature.Shape, ratio);
                 sourceFeature.Shape = shape;
             }
         }
@@ -626,7 +626,7 @@ namespace AlneRia.SilverlightViewer
                         linestring.Points.Add(multiline.LineStrings[m].Points[i]);
                         if (linestring.IsIntersected(rect))
                         {
-                            HPoint feasiblPoint = ((HPoint)rect.Centroid).GetClosestPointTo(linestring, ParentMap.MapUnit);
+                            HPoint feasiblPoint = rect.Centroid.GetClosestPointTo(linestring, ParentMap.MapUnit);
                             hitControlPoint = new HFeature(feasiblPoint);
                             VerticeOverlay.InternalFeatures.Add(hitControlPoint);
                             switch (type)

@@ -126,8 +126,8 @@ namespace AlneRia.SilverlightViewer
                 this.selectingRect.Opacity = 0.5;
                 this.selectingRect.Width = 1.0;
                 this.selectingRect.Height = 1.0;
-                this.selectingRect.SetValue(Canvas.LeftProperty, (double)args.ScreenX);
-                this.selectingRect.SetValue(Canvas.TopProperty, (double)args.ScreenY);
+                this.selectingRect.SetValue(Canvas.LeftProperty, args.ScreenX);
+                this.selectingRect.SetValue(Canvas.TopProperty, args.ScreenY);
 
                 this.ParentMap.CustomTemplateChild.Children.Add(this.selectingRect);
 

@@ -309,13 +309,13 @@ namespace KmlSupport {
                 IEnumerable<XAttribute> attributes = this.kmlDocument.Root.Attributes();
                 foreach (XAttribute att in attributes) {
                     if (att.IsNamespaceDeclaration && att.Name.LocalName == "xmlns") {
-                        this.kmlNamespace = (XNamespace)att.Value;
+                        this.kmlNamespace = att.Value;
                         break;
                     }
                 }
             }
             if (this.kmlNamespace == null) {
-                this.kmlNamespace = (XNamespace)("");
+                this.kmlNamespace = "";
             }
         }
 
@@ -431,7 +431,7 @@ namespace KmlSupport {
             if (coordinatesElment != null) {
                 HPoint point = this.ParsePoint(coordinatesElment.Value);
                 if (point != null) {
-                    HPointSymbol symbol = null;
+                    HPointSymbol symbol;
                     if (!String.IsNullOrEmpty(hstyle.IconHref)) {
                         symbol = new HBitmapPointSymbol(new HUriImageSource(new Uri(hstyle.IconHref, UriKind.RelativeOrAbsolute)));
                         if (hstyle.HotSpotX != 0) {
