@@ -8,8 +8,8 @@ namespace AlneRia.SilverlightViewer
     /// </summary>
     public class HViewportExtentChangedEventArgs : EventArgs
     {
-        private HRectangle _oldEeOld;
-        private HRectangle _newEeNew;
+        private HRectangle _oldExtent;
+        private HRectangle _newExtent;
 
         /// <summary>
         /// 构造
@@ -24,15 +24,15 @@ namespace AlneRia.SilverlightViewer
 
         public HRectangle OldExtent
         {
-            get { return _oldEeOld; }
-            set { _oldEeOld = value; }
+            get { return _oldExtent; }
+            set { _oldExtent = value; }
 
         }
 
         public HRectangle NewExtent
         {
-            get { return _newEeNew; }
-            set { _newEeNew = value; }
+            get { return _newExtent; }
+            set { _newExtent = value; }
         }
     }
 }
