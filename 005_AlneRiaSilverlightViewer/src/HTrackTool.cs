@@ -41,11 +41,11 @@ namespace AlneRia.SilverlightViewer
         private readonly HBrush _hollowBrush = new HSolidColorBrush(HColor.FromArgb(100, HColors.Red));
         private readonly HPen _hollowPen = new HPen(new HSolidColorBrush(HColor.FromArgb(255, HColors.Red)), 2);
         //顶点--白底黑线的圆点
-        private readonly HBrush _hollowBrushSol = new HSolidColorBrush(HColor.FromArgb(100, HColors.White));
-        private readonly HPen _hollowPenSol = new HPen(new HSolidColorBrush(HColor.FromArgb(255, HColors.Black)), 1);
+        private readonly HBrush _hollowBrushVertex = new HSolidColorBrush(HColor.FromArgb(100, HColors.White));
+        private readonly HPen _hollowPenVertex = new HPen(new HSolidColorBrush(HColor.FromArgb(255, HColors.Black)), 1);
         //过程--浅绿的面
-        private readonly HBrush _hollowBrushRst = new HSolidColorBrush(HColor.FromArgb(100, HColors.Green));
-        private readonly HPen _hollowPenRst = new HPen(new HSolidColorBrush(HColor.FromArgb(255, HColors.Green)), 2);
+        private readonly HBrush _hollowBrushProcess = new HSolidColorBrush(HColor.FromArgb(100, HColors.Green));
+        private readonly HPen _hollowPenProcess = new HPen(new HSolidColorBrush(HColor.FromArgb(255, HColors.Green)), 2);
 
         private readonly Dictionary<HTrackMode, HTrackMouseHandler> _HashMouseHandler = new Dictionary<HTrackMode, HTrackMouseHandler>();
 
@@ -68,16 +68,16 @@ namespace AlneRia.SilverlightViewer
 
             //顶点层
             _verticeOverlay = new HMemoryFeatureOverlay();
-            _verticeOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowPointSymbolSol()));
+            _verticeOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowPointSymbolVertex()));
             _verticeOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowLineSymbol()));
             _verticeOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowAreaSymbol()));
             _verticeOverlay.Element.SetValue(Canvas.ZIndexProperty, 1002);
 
             //叠加层(过程)
             _processOverlay = new HMemoryFeatureOverlay();
-            _processOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowPointSymbolRst()));
-            _processOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowLineSymbolRst()));
-            _processOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowAreaSymbolRst()));
+            _processOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowPointSymbolProcess()));
+            _processOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowLineSymbolProcess()));
+            _processOverlay.SymbolLevels.Add(new HSymbolLevel(1, 1e9, getHollowAreaSymbolProcess()));
             _processOverlay.Element.SetValue(Canvas.ZIndexProperty, 1001);
 
             //叠加次(结果)
@@ -120,41 +120,34 @@ namespace AlneRia.SilverlightViewer
 
         private HSimplePointSymbol getHollowPointSymbol()
         {
-            HSimplePointSymbol symbol = new HSimplePointSymbol(_hollowBrush, 15, _hollowPen);
-            return symbol;
+            return new HSimplePointSymbol(_hollowBrush, 15, _hollowPen);
         }
-        private HSimplePointSymbol getHollowPointSymbolRst()
+        private HSimplePointSymbol getHollowPointSymbolProcess()
         {
-            HSimplePointSymbol symbol = new HSimplePointSymbol(_hollowBrushRst, 15, _hollowPenRst);
-            return symbol;
+            return new HSimplePointSymbol(_hollowBrushProcess, 15, _hollowPenProcess);
         }
 
         private HAreaSymbol getHollowAreaSymbol()
         {
-            HAreaSymbol symbol = new HAreaSymbol(_hollowBrush, _hollowPen);
-            return symbol;
+            return new HAreaSymbol(_hollowBrush, _hollowPen);
         }
-        private HAreaSymbol getHollowAreaSymbolRst()
+        private HAreaSymbol getHollowAreaSymbolProcess()
         {
-            HAreaSymbol symbol = new HAreaSymbol(_hollowBrushRst, _hollowPenRst);
-            return symbol;
+            return new HAreaSymbol(_hollowBrushProcess, _hollowPenProcess);
         }
 
         private HLineSymbol getHollowLineSymbol()
         {
-            HLineSymbol symbol = new HLineSymbol(_hollowPen);
-            return symbol;
+            return new HLineSymbol(_hollowPen);
         }
-        private HLineSymbol getHollowLineSymbolRst()
+        private HLineSymbol getHollowLineSymbolProcess()
         {
-            HLineSymbol symbol = new HLineSymbol(_hollowPenRst);
-            return symbol;
+            return new HLineSymbol(_hollowPenProcess);
         }
 
-        private HSimplePointSymbol getHollowPointSymbolSol()
+        private HSimplePointSymbol getHollowPointSymbolVertex()
         {
-            HSimplePointSymbol symbol = new HSimplePointSymbol(_hollowBrushSol, 15, _hollowPenSol);
-            return symbol;
+            return new HSimplePointSymbol(_hollowBrushVertex, 15, _hollowPenVertex);
         }
         #endregion
 
