@@ -43,8 +43,7 @@ namespace AlneRia.SilverlightViewer {
 
         protected override HTile GetTileCore(HCell cell, int level) {
             Uri tileUri = MergeTileUri(cell);
-            HUriTile result;
-            result = new HUriTile {
+            HUriTile result = new HUriTile {
                 RowIndex = (int)cell.Row,
                 ColumnIndex = (int)cell.Column,
                 DrawingLevelIndex = level,
