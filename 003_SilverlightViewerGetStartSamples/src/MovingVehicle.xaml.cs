@@ -25,14 +25,14 @@ namespace SilverlightViewer_GetStartSamples
             this.InitializeComponent();
             this.proj = new HMercatorProjection();
             StringReader sr = new StringReader(SampleResources.VehiclePosition);
-            string temp = string.Empty;
+            string line = string.Empty;
             this.polygon = new HPolygon();
 
-            while (!string.IsNullOrEmpty(temp = sr.ReadLine()))
+            while (!string.IsNullOrEmpty(line = sr.ReadLine()))
             {
-                if (temp.IndexOf(",") != -1)
+                if (line.IndexOf(",") != -1)
                 {
-                    string[] positionStr = temp.Split(',');
+                    string[] positionStr = line.Split(',');
                     this.polygon.OuterRing.Points.Add(new HPoint(double.Parse(positionStr[0], CultureInfo.InvariantCulture), double.Parse(positionStr[1], CultureInfo.InvariantCulture)));
                 }
             }
