@@ -239,7 +239,6 @@ namespace AlneRia.SilverlightViewer
             {
                 return result;
             }
-            HPoint point = new HPoint(args.WorldX, args.WorldY);
             this.hitControlPoint = null;
             if (this.hitFeature != null)
             {
